@@ -247,6 +247,56 @@ public class AVAppConstants
 	                PlayerData.Coins = GameData.CoinsToSpend;
 	                PlayerData.SaveAll();
 	            }
+	    },
+	    new AVInAppID()
+	    {
+	        Name = "Resource Pack",
+	            AndroidID = "resourcepack",
+	            iOSID = "resourcepack",
+	            WindowsPhoneID = "resourcepack",
+	            AmazonID = "resourcepack",
+	            Display = "Resource Pack",
+	            isConsumable = true,
+	            OnBought = () => {
+					GoogleAnalytics.Instance.LogEvent("IAP", "Resource Pack", MenuShop.InAppFrom, 1);
+
+	                GameData.CoinsToSpend += MenuDaredevilPopup.CoinReward;
+	                GameData.GemsToSpend += MenuDaredevilPopup.GemReward;
+	                GameData.HelmetQuantity += MenuDaredevilPopup.HelmetReward;
+	                GameData.DeathRocketQuantity += MenuDaredevilPopup.RocketReward;
+	                GameData.SuperBoostQuantity += MenuDaredevilPopup.HelicopterReward;
+	                PlayerData.Coins = GameData.CoinsToSpend;
+	                PlayerData.Gems = GameData.GemsToSpend;
+	                PlayerData.Helmet = GameData.HelmetQuantity;
+	                PlayerData.DeathRocket = GameData.DeathRocketQuantity;
+	                PlayerData.SuperBoost = GameData.SuperBoostQuantity;
+	                PlayerData.SaveAll();
+	            }
+	    },
+	    new AVInAppID()
+	    {
+	        Name = "Santa Pack",
+	            AndroidID = "santapack",
+	            iOSID = "santapack",
+	            WindowsPhoneID = "santapack",
+	            AmazonID = "santapack",
+	            Display = "Santa Pack",
+	            isConsumable = true,
+	            OnBought = () => {
+					GoogleAnalytics.Instance.LogEvent("IAP", "Santa Pack", MenuShop.InAppFrom, 1);
+
+	                GameData.CoinsToSpend += MenuSantaPopup.CoinReward;
+	                GameData.GemsToSpend += MenuSantaPopup.GemReward;
+	                GameData.HelmetQuantity += MenuSantaPopup.HelmetReward;
+	                GameData.DeathRocketQuantity += MenuSantaPopup.RocketReward;
+	                GameData.SuperBoostQuantity += MenuSantaPopup.HelicopterReward;
+	                PlayerData.Coins = GameData.CoinsToSpend;
+	                PlayerData.Gems = GameData.GemsToSpend;
+	                PlayerData.Helmet = GameData.HelmetQuantity;
+	                PlayerData.DeathRocket = GameData.DeathRocketQuantity;
+	                PlayerData.SuperBoost = GameData.SuperBoostQuantity;
+	                PlayerData.SaveAll();
+	            }
 	    }
 	};
 }

@@ -21,6 +21,22 @@ public class BMXCharacterBikeIds : MonoBehaviour
         SAUSAGE_SAILOR,
         SAUSAGE_OKTOBER,
         SAUSAGE_KING,
+        // The token riders (unlocked by mystery-card tokens), named as the menus name them.
+        BUBBLES_TEST = SAUSAGE_NURSE,
+        ERICA = SAUSAGE_ZOMBIE,
+        COREY = SAUSAGE_HERO,
+    }
+
+    /// <summary>
+    /// Board ids 0 to 4.
+    /// </summary>
+    public enum Boards
+    {
+        DEFAULT = 0,
+        FIRE_GLIDER,
+        NEW_GLIDER,
+        GLIDER_WITH_FIRE,
+        ROYAL_GLIDER,
     }
 
     /// <summary>

@@ -24,6 +24,7 @@ public class LoadGame : MonoBehaviour
 
 		AVAdColonyManager adColonyManager = AVAdColonyManager.Instance;
 		
+		loadingText.text = text[Random.Range(0, text.Length)];
 	}
 
 	string[] text = new string[] {"Find special prizes inside of Gift Boxes!",

@@ -32,6 +32,7 @@ public class MenuDaredevilPopup : IMenu
 	{
 		CloseButton.OnClick += BackButtonOnClick;
 		BuyButton.OnClick += BuyButtonOnClick;
+		AVAppConstants.InAppPurchases[daredevilInAppPos].OnBought += PopupHide;
 	}
 	
 	public override void Show()
@@ -92,8 +93,8 @@ public class MenuDaredevilPopup : IMenu
 	
 	void BuyButtonOnClick()
 	{
-		// Records the click in analytics; nothing else happens here.
 		GoogleAnalytics.Instance.LogEvent("Resource Pack", "Buy", string.Empty, 1);
+		AVInAppUnity.Instance.RequestPurchase(AVAppConstants.InAppPurchases[daredevilInAppPos]);
 	}
 
 	void BackButtonOnClick()

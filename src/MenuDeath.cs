@@ -158,6 +158,9 @@ public class MenuDeath : IMenu
 		ThousandCoinsButton.OnClick += ThousandCoinsOnClick;
 		CoinButton.OnClick += CoinsOnClick;
 		GemButton.OnClick += GemsOnClick;
+		FreeStuffButton.OnClick += FreeStuffButton_OnClick;
+		LeaderboardsButton.OnClick += LeaderboardsTabOnClick;
+		LocalLeaderboardsButton.OnClick += LocalLeaderboardsTabOnClick;
 
 		AVAdColonyManager.Instance.OnVideoWatched += VideoShown;
 

@@ -113,8 +113,8 @@ public class MenuSantaPopup : IMenu
 
     void BuyButtonOnClick()
     {
-        // Only logs the tap; no purchase is started here.
         GoogleAnalytics.Instance.LogEvent("Santa", "Buy", string.Empty, 1);
+        AVInAppUnity.Instance.RequestPurchase(AVAppConstants.InAppPurchases[santaInAppPos]);
     }
 
     void BackButtonOnClick()

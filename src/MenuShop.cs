@@ -96,6 +96,12 @@ public class MenuShop : IMenu
             PowerupItems[i].PurchaseItem += PurchaseItem;
             PowerupItems[i].SetPriceAndDescription();
         }
+
+        for (int i = 0; i < ResourceItems.Length; i++)
+        {
+            ResourceItems[i].BuyButton.OnClick += ResourceItems[i].BuyButtonOnClick;
+            ResourceItems[i].SetPriceAndDescription();
+        }
     }
 
     /// <summary>

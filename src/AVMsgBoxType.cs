@@ -1,0 +1,8 @@
+/// <summary>
+/// Buttons an AVMsgBox offers.
+/// </summary>
+public enum AVMsgBoxType
+{
+	OK,
+	YES_NO
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Why a coin leaves the track.
+/// </summary>
+public enum CoinDestroyReason
+{
+	PLAYER_PICKUP
+}

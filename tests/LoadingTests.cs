@@ -1,0 +1,30 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LoadingTests
+{
+    [Fact]
+    public void LoadingScreenShowsTipFollowsTheLevelAndEndsOnTheMainMenu()
+    {
+        World.Reset();
+        GameScene.BuildLoading();
+        LoadGame loader = World.Find<LoadGame>();
+        EngineHost.RunFrame();
+        Assert.NotEqual("", loader.loadingText.text);
+        EngineHost.RunFrame();
+        float early = loader.loadingBar.ClipRect.width;
+        EngineHost.RunFrame();
+        Assert.True(loader.loadingBar.ClipRect.width > early);
+
+        EngineHost.RunSeconds(1f);
+        Assert.True(loader == null);
+        Assert.True(World.Showing<MenuMain2>());
+        MenuMain2 main = World.Find<MenuMain2>();
+        Assert.True(main.Preloader.activeSelf);
+
+        EngineHost.RunSeconds(7f);
+        Assert.False(main.Preloader.activeSelf);
+        Assert.Empty(World.Exceptions());
+    }
+}

@@ -104,8 +104,12 @@ public static class GameScene
         Put(m, "EquipText", equip);
         Put(m, "EquipText2", equip);
         GameObject buy = Put(m, "BuyObject", m.gameObject);
-        foreach (string field in new[] { "PriceOrEquipped", "PriceOrEquipped2", "PriceCoin", "PriceGem" })
-            Put(m, field, buy);
+        Put(m, "PriceOrEquipped", buy);
+        Put(m, "PriceOrEquipped2", buy);
+        // The art's icons and word, as texts the screen command prints.
+        Text(Put(m, "PriceCoin", buy), "(coin)");
+        Text(Put(m, "PriceGem", buy), "(gem)");
+        Text(Put(m, "EquippedObject", m.gameObject), "Equipped");
         // One outfit toggle per costume slot the toggle handlers name.
         m.Outfits = new tk2dUIToggleButton[2];
         m.OutfitsPadlocks = new GameObject[2];
@@ -398,6 +402,11 @@ public static class GameScene
         GameObject go = Obj(field, parent, x, y);
         f.SetValue(owner, f.FieldType == typeof(GameObject) ? go : (object)go.AddComponent(f.FieldType));
         return go;
+    }
+
+    static void Text(GameObject go, string text)
+    {
+        go.AddComponent<tk2dTextMesh>().text = text;
     }
 
     /// <summary>Puts every still empty component field of a list entry on a child of its row.</summary>

@@ -35,5 +35,7 @@ public static class Program
             Console.WriteLine("> " + command);
             Console.Write(Commands.Run(command));
         }
+        // The engine writes the preferences as the application quits.
+        PlayerPrefs.Save();
     }
 }

@@ -17,6 +17,6 @@ public class AVStopWatchProfiler
   {
     m_StopWatch.Stop();
 
-    Debug.Log("Profiler Stopping [" + m_Name + "]: " + (m_StopWatch.ElapsedTicks / 10000.0f) + " ms");
+    Debug.Log("Profiler Stopping [" + m_Name + "]: " + (float)m_StopWatch.Elapsed.TotalMilliseconds + " ms");
   }
 }

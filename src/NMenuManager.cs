@@ -35,13 +35,12 @@ public class NMenuManager : MonoBehaviour
 	
 	private List<IMenu> m_Menus = new List<IMenu>();
 	
+	/// <summary>
+	/// The saved values are loaded here, before any menu's Start reads them.
+	/// </summary>
 	void Awake()
 	{
 		Manager = this;
-	}
-	
-	void Start()
-	{
 		GameData.CoinsToSpend = PlayerData.Coins;
 		GameData.GemsToSpend = PlayerData.Gems;
 		GameData.HelmetQuantity = PlayerData.Helmet;
@@ -51,7 +50,10 @@ public class NMenuManager : MonoBehaviour
 		GameData.GliderLevel = PlayerData.Glider;
 		GameData.DoubleJumpLevel = PlayerData.DoubleJump;
 		GameData.ScoreDoublerLevel = PlayerData.ScoreDoubler;
-		
+	}
+	
+	void Start()
+	{
 		PlayerData.NumTimesPlayed++;
 		PlayerData.SaveAll();
 		

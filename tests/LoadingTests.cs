@@ -25,6 +25,10 @@ public class LoadingTests
 
         EngineHost.RunSeconds(7f);
         Assert.False(main.Preloader.activeSelf);
+        // With no run saved only Tap To Play and Settings slide in.
+        Assert.True(Commands.OnScreen(main.TapToPlayObject) && Commands.OnScreen(main.SettingsObject));
+        GameObject[] others = { main.DailyObject, main.FriendsObject, main.CharactersObject, main.ShopObject, main.FreeButtonObject, main.MysteryCards.gameObject };
+        Assert.DoesNotContain(others, Commands.OnScreen);
         Assert.Empty(World.Exceptions());
     }
 }

@@ -34,7 +34,9 @@ namespace UnityEngine
         public bool isPlaying { get { return playing; } }
         public void Play() { playing = true; }
         public void Stop() { playing = false; }
-        public void PlayOneShot(AudioClip clip) { }
+        /// <summary>Stand-in only: the clip PlayOneShot played last.</summary>
+        public AudioClip LastOneShot { get; private set; }
+        public void PlayOneShot(AudioClip clip) { LastOneShot = clip; }
     }
 
     public sealed class Material : Object

@@ -146,14 +146,14 @@ public static class Commands
         return sb.Length == 0 ? "nothing showing\n" : sb.ToString();
     }
 
-    /// <summary>Each shown text under the object, named by its path from it.</summary>
+    /// <summary>Each text on screen under the object, named by its path from it.</summary>
     static List<string> Texts(GameObject top)
     {
         var texts = new List<string>();
         foreach (Component c in top.GetComponentsInChildren<Component>())
         {
             string text = c is tk2dTextMesh ? ((tk2dTextMesh)c).text : c is UILabel ? ((UILabel)c).text : "";
-            if (text != "")
+            if (text != "" && OnScreen(c.gameObject))
                 texts.Add(PathFrom(top.transform, c.transform) + ": " + text.Replace("\n", " "));
         }
         return texts;

@@ -63,21 +63,23 @@ public static class GameScene
     static MenuMain2 MainMenu()
     {
         // Each button's home: RightOffset (+3 x) from x >= 0, UpOffset (+5 y) from y >= 0 and
-        // DownOffset (-5 y) from y <= 0 all leave the visible area.
+        // DownOffset (-5 y) from y <= 0 all leave the visible area. The captions are the art's,
+        // as texts the screen command prints.
         MenuMain2 m = Menu<MenuMain2>();
-        Put(m, "TapToPlay", Put(m, "TapToPlayObject", m.gameObject, 0f, -1f));
-        Put(m, "Settings", Put(m, "SettingsObject", m.gameObject, -2f, 4f));
-        Put(m, "Daily", Put(m, "DailyObject", m.gameObject, -1.5f, -3.5f));
-        Put(m, "Friends", Put(m, "FriendsObject", m.gameObject, -0.5f, -3.5f));
-        Put(m, "Characters", Put(m, "CharactersObject", m.gameObject, 0.5f, -3.5f));
-        Put(m, "Shop", Put(m, "ShopObject", m.gameObject, 1.5f, -3.5f));
+        Text(Put(m, "TapToPlay", Put(m, "TapToPlayObject", m.gameObject, 0f, -1f)), "Tap To Play");
+        Text(Put(m, "Settings", Put(m, "SettingsObject", m.gameObject, -2f, 4f)), "Settings");
+        Text(Put(m, "Daily", Put(m, "DailyObject", m.gameObject, -1.5f, -3.5f)), "Daily");
+        Text(Put(m, "Friends", Put(m, "FriendsObject", m.gameObject, -0.5f, -3.5f)), "Friends");
+        Text(Put(m, "Characters", Put(m, "CharactersObject", m.gameObject, 0.5f, -3.5f)), "Characters");
+        Text(Put(m, "Shop", Put(m, "ShopObject", m.gameObject, 1.5f, -3.5f)), "Shop");
         GameObject free = Put(m, "FreeStuff", Put(m, "FreeButtonObject", m.gameObject, 2f, 2f));
+        Text(free, "Free Stuff");
         Put(m, "FreeStuffFront", free);
         Put(m, "FreeStuffBack", free);
-        Put(m, "RobotButton", Put(m, "RobotButtonObject", m.gameObject, 2f, 1f));
-        Put(m, "MysteryCards", m.gameObject, 2f, 0f);
-        Put(m, "WhatsNewButton", m.gameObject, 2f, 3f);
-        Put(m, "ResourcePackButton", m.gameObject, -1f, 3f);
+        Text(Put(m, "RobotButton", Put(m, "RobotButtonObject", m.gameObject, 2f, 1f)), "Robot");
+        Text(Put(m, "MysteryCards", m.gameObject, 2f, 0f), "Mystery Cards");
+        Text(Put(m, "WhatsNewButton", m.gameObject, 2f, 3f), "What's New");
+        Text(Put(m, "ResourcePackButton", m.gameObject, -1f, 3f), "Resource Pack");
         Put(m, "PaintSplat", Put(m, "PaintSplatObject", m.gameObject));
         return m;
     }

@@ -21,7 +21,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { EngineHost.Write(message + ""); }
-        public static void LogWarning(object message) { EngineHost.Write("Warning: " + message); }
         public static void LogError(object message) { EngineHost.Write("Error: " + message); }
         public static void LogException(Exception e)
         {

@@ -107,7 +107,7 @@ public static class Commands
         foreach (Component c in GameScene.Root.GetComponentsInChildren<Component>(true))
             if (type.IsInstanceOfType(c))
                 return c;
-        return (Component)UnityEngine.Object.FindObjectOfType(type);
+        return null;
     }
 
     static List<IMenu> ShowingMenus()
@@ -125,10 +125,13 @@ public static class Commands
         var names = new List<string>();
         foreach (IMenu menu in ShowingMenus())
             names.Add(menu.name);
-        string shown = "showing: " + string.Join(", ", names) + "\n";
-        if (AVMsgBox.IsShowingDialog())
-            shown += "dialog: " + string.Join(" | ", Texts(Find(typeof(AVMsgBox)).gameObject)) + "\n";
-        return shown;
+        return "showing: " + string.Join(", ", names) + "\n" + Dialog();
+    }
+
+    /// <summary>The dialog's texts, if it is showing.</summary>
+    static string Dialog()
+    {
+        return AVMsgBox.IsShowingDialog() ? "dialog: " + string.Join(" | ", Texts(Find(typeof(AVMsgBox)).gameObject)) + "\n" : "";
     }
 
     /// <summary>The menus showing with every text on them, and the dialog.</summary>
@@ -141,8 +144,7 @@ public static class Commands
             foreach (string text in Texts(menu.gameObject))
                 sb.Append("  " + text + "\n");
         }
-        if (AVMsgBox.IsShowingDialog())
-            sb.Append("dialog: " + string.Join(" | ", Texts(Find(typeof(AVMsgBox)).gameObject)) + "\n");
+        sb.Append(Dialog());
         return sb.Length == 0 ? "nothing showing\n" : sb.ToString();
     }
 

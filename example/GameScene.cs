@@ -379,8 +379,7 @@ public static class GameScene
                 if (filled.Add(c))
                 {
                     more = true;
-                    if (!(c is Transform))
-                        EngineHost.Fill(c);
+                    EngineHost.Fill(c);
                 }
         }
         Root.SetActive(true);

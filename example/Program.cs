@@ -10,11 +10,9 @@ public static class Program
     public static void Main(string[] args)
     {
         // The default is the engine's: ~/.endless-runner-data.
-        string data = EngineHost.DataPath;
         for (int i = 0; i + 1 < args.Length; i++)
             if (args[i] == "--data")
-                data = args[i + 1];
-        EngineHost.DataPath = data;
+                EngineHost.DataPath = args[i + 1];
         EngineHost.LogWritten += line => Console.WriteLine("log: " + line);
 
         GameScene.BuildLoading();

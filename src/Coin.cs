@@ -12,15 +12,12 @@ public class Coin : MonoBehaviour
 	/// </summary>
 	public bool IsActive { get; set; }
 	
-	/// <summary>
-	/// World position kept for the pickup checks, refreshed by whoever moves the coin.
-	/// </summary>
-	public Vector3 Position { get; private set; }
-	
 	public AVManagedGameObject ManagedObject { get; set; }
 	
+	/// <summary>
+	/// The coin's transform already holds its place; nothing else keeps it.
+	/// </summary>
 	public void UpdatePosition(Vector3 position)
 	{
-		Position = position;
 	}
 }

@@ -23,12 +23,11 @@ public class MenuPlay : IMenu
 	}
 	
 	/// <summary>
-	/// Helmet is the only power-up type.
+	/// Helmet is the only power-up type; Update shows its time.
 	/// </summary>
 	public void ActivatePowerup(PowerUpType type, float seconds)
 	{
 		HelmetPowerup.SetActive(true);
-		HelmetTimeText.text = Mathf.CeilToInt(seconds).ToString();
 	}
 	
 	public void DeactivatePowerup(PowerUpType type)

@@ -307,7 +307,6 @@ public class NMenuManager : MonoBehaviour
 		GameData.ScoreChanged = false;
 		GameData.HitHighscore = false;
 		GameData.HasSeenDeathScreenThisRun = false;
-		GameData.WatchingVid = false;
 		
 		GameData.CharacterUsedOnRun = PlayerData.CharacterSelected;
 		GameData.CharacterCostumeUsedOnRun = PlayerData.CharacterCostumeSelected;
@@ -320,7 +319,6 @@ public class NMenuManager : MonoBehaviour
 		GameData.JustRun = true;
 		
 		((GamePlayer)FindObjectOfType(typeof(GamePlayer))).StartRun();
-		GameData.GameState = GameState.Playing;
 	}
 	
 	public void ResumeGame()

@@ -35,10 +35,10 @@ public static class PlayerData
 		PlayerPrefs.Save();
 	}
 	
-	public static int GetIntSecure(string key, int defaultValue = 0)
+	public static int GetIntSecure(string key)
 	{
 		if (!PlayerPrefs.HasKey(key))
-			return defaultValue;
+			return 0;
 		return PlayerPrefs.GetInt(key) ^ SCRAMBLE;
 	}
 	
@@ -73,7 +73,7 @@ public static class PlayerData
 	public static int BikeSelected { get { return PlayerPrefs.GetInt("BikeSelected", 0); } set { PlayerPrefs.SetInt("BikeSelected", value); } }
 	public static int GliderSelected { get { return PlayerPrefs.GetInt("GliderSelected", 0); } set { PlayerPrefs.SetInt("GliderSelected", value); } }
 	
-	public static float Music { get { return PlayerPrefs.GetFloat("Music", 1f); } set { PlayerPrefs.SetFloat("Music", value); } }
+	public static float Music { get { return PlayerPrefs.GetFloat("Music", 1f); } }
 	public static int NumTimesPlayed { get { return PlayerPrefs.GetInt("NumTimesPlayed", 0); } set { PlayerPrefs.SetInt("NumTimesPlayed", value); } }
 	public static bool CompletedTutorial { get { return GetBool("CompletedTutorial"); } set { SetBool("CompletedTutorial", value); } }
 	
@@ -81,7 +81,7 @@ public static class PlayerData
 	/// The free first revive has been used.
 	/// </summary>
 	public static bool Revived { get { return GetBool("Revived"); } set { SetBool("Revived", value); } }
-	public static bool ShowingNewDailyMissionTag { get { return GetBool("ShowingNewDailyMissionTag"); } set { SetBool("ShowingNewDailyMissionTag", value); } }
+	public static bool ShowingNewDailyMissionTag { set { SetBool("ShowingNewDailyMissionTag", value); } }
 	public static int SignedInToFacebook { get { return PlayerPrefs.GetInt("SignedInToFacebook", 0); } set { PlayerPrefs.SetInt("SignedInToFacebook", value); } }
 	public static int FacebookLiked { get { return PlayerPrefs.GetInt("FacebookLiked", 0); } set { PlayerPrefs.SetInt("FacebookLiked", value); } }
 	public static int TwitterLiked { get { return PlayerPrefs.GetInt("TwitterLiked", 0); } set { PlayerPrefs.SetInt("TwitterLiked", value); } }

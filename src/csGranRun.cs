@@ -46,17 +46,13 @@ public class csGranRun : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Moves the camera at once when instant is true, else tweens it there.
+	/// Moves the camera there at once (its one caller passes instant true).
 	/// </summary>
 	public void ApplyInstantCameraTransform(CutsceneCameraTransform cameraTransform, bool instant)
 	{
-		if (!instant)
-		{
-			ApplyCameraTransform(cameraTransform);
-			return;
-		}
-		Camera.main.transform.position = GetTransform(cameraTransform).position;
-		Camera.main.transform.rotation = GetTransform(cameraTransform).rotation;
+		Transform target = GetTransform(cameraTransform);
+		Camera.main.transform.position = target.position;
+		Camera.main.transform.rotation = target.rotation;
 	}
 	
 	private Transform GetTransform(CutsceneCameraTransform cameraTransform)

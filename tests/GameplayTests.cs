@@ -9,17 +9,6 @@ using Xunit;
 
 public class GameplayTests
 {
-    /// <summary>A rider whose Run and Jump clips have speeds 1 and 2, registered with the controller.</summary>
-    static Animation ClipsAtSpeed()
-    {
-        Animation clips = new GameObject("Rider").AddComponent<Animation>();
-        clips["Run"].speed = 1f;
-        clips["Jump"].speed = 2f;
-        clips.gameObject.AddComponent<AnimationSpeed>();
-        EngineHost.RunFrame();
-        return clips;
-    }
-
     static void AssertSpeeds(Animation clips, float run, float jump)
     {
         Assert.Equal(run, clips["Run"].speed);
@@ -27,32 +16,20 @@ public class GameplayTests
     }
 
     [Fact]
-    public void PauseStopsEveryClipResumeRestoresItAndANewMultiplierReachesIt()
+    public void TutorialSpeedPauseResumeAndANewMultiplierReachEveryClip()
     {
         World.StartMain();
-        Animation clips = ClipsAtSpeed();
-        GameData.GameState = GameState.Pause;
+        Animation clips = new GameObject("Rider").AddComponent<Animation>();
+        clips["Run"].speed = 1f;
+        clips["Jump"].speed = 2f;
+        clips.gameObject.AddComponent<AnimationSpeed>();
         EngineHost.RunFrame();
-        AssertSpeeds(clips, 0f, 0f);
-        GameData.GameState = GameState.Playing;
-        EngineHost.RunFrame();
-        AssertSpeeds(clips, 1f, 2f);
-        GameData.UpdateTimeMultiplier = 0.5f;
-        EngineHost.RunFrame();
-        AssertSpeeds(clips, 0.5f, 0.5f);
-        Assert.Empty(World.Exceptions());
-    }
-
-    [Fact]
-    public void TutorialSpeedScalesClipsUntilTheTutorialIsCompleted()
-    {
-        World.StartMain();
-        Animation clips = ClipsAtSpeed();
         GameData.TutorialSpeed = 0.5f;
         EngineHost.RunFrame();
         AssertSpeeds(clips, 0.5f, 1f);
         GameData.GameState = GameState.Pause;
         EngineHost.RunFrame();
+        AssertSpeeds(clips, 0f, 0f);
         GameData.GameState = GameState.Playing;
         EngineHost.RunFrame();
         AssertSpeeds(clips, 1f, 2f);
@@ -63,24 +40,23 @@ public class GameplayTests
         GameData.TutorialSpeed = 0.25f;
         EngineHost.RunFrame();
         AssertSpeeds(clips, 1f, 2f);
-    }
-
-    static PlayerAnimation Rider(out Animation rider, out GameObject board, out ParticleSystem sparks)
-    {
-        rider = new GameObject("Rider").AddComponent<Animation>();
-        board = new GameObject("Board");
-        board.AddComponent<Animation>();
-        GameObject rocket = new GameObject("Rocket");
-        rocket.AddComponent<Animation>();
-        sparks = new GameObject("Sparks").AddComponent<ParticleSystem>();
-        return new PlayerAnimation(rider.gameObject, board, rocket, sparks);
+        GameData.UpdateTimeMultiplier = 0.5f;
+        EngineHost.RunFrame();
+        AssertSpeeds(clips, 0.5f, 0.5f);
+        Assert.Empty(World.Exceptions());
     }
 
     [Fact]
-    public void RiderPlaysTheClipTheStateAsksAndSparksWhileGrinding()
+    public void RiderPlaysTheClipTheStateAsksSparksWhileGrindingAndRidesTheBoard()
     {
         World.StartMain();
-        PlayerAnimation player = Rider(out Animation rider, out GameObject board, out ParticleSystem sparks);
+        Animation rider = new GameObject("Rider").AddComponent<Animation>();
+        GameObject board = new GameObject("Board");
+        board.AddComponent<Animation>();
+        GameObject rocket = new GameObject("Rocket");
+        rocket.AddComponent<Animation>();
+        ParticleSystem sparks = new GameObject("Sparks").AddComponent<ParticleSystem>();
+        PlayerAnimation player = new PlayerAnimation(rider.gameObject, board, rocket, sparks);
         Assert.False(board.activeSelf);
         player.CheckRightAnimationPlaying(true, PlayerState.Running);
         Assert.True(rider.IsPlaying("Running_Run"));
@@ -100,14 +76,7 @@ public class GameplayTests
         Assert.True(rider.IsPlaying("Running_MoveLeft"));
         player.PlayDeathAnim(AGObstacleDefinition.AnimationType.HIT_JUMP);
         Assert.True(rider.IsPlaying("Running_HitJump"));
-        Assert.Empty(World.Exceptions());
-    }
 
-    [Fact]
-    public void OnTheHoverboardRiderAndBoardPlayTheHbClips()
-    {
-        World.StartMain();
-        PlayerAnimation player = Rider(out Animation rider, out GameObject board, out _);
         player.StartHoverboard();
         Assert.True(board.activeSelf);
         Assert.True(rider.IsPlaying("Hb_Ride") && board.animation.IsPlaying("Hb_Ride"));
@@ -120,6 +89,7 @@ public class GameplayTests
         Assert.False(board.activeSelf);
         Assert.True(rider.IsPlaying("Hb_Expire"));
         Assert.Equal("Running_Run", player.RUN);
+        Assert.Empty(World.Exceptions());
     }
 
     static void RingFrames(CoinCircleGenerator ring, float seconds)

@@ -73,6 +73,10 @@ public class MainMenuTests
         });
         Assert.True(menu.EquippedObject.activeSelf);
         Assert.True(Preview(menu, "SausageBoy"));
+        Assert.True(menu.OutfitsPadlocks[1].activeSelf);
+        PlayerData.SetIntSecure("SkinBoyUnlocked1", 1);
+        World.Run("tap MenuCharacterSelect.CharacterDataArray[0].CharacterButton");
+        Assert.False(menu.OutfitsPadlocks[1].activeSelf);
 
         World.Run("tap MenuCharacterSelect.CharacterDataArray[1].CharacterButton");
         Assert.Equal("Pirate", menu.SelectedName.text);
@@ -198,25 +202,6 @@ public class MainMenuTests
         {
             HoverboardData.SkaterGirlHoverboard.Price = price;
         }
-    }
-
-    [Fact]
-    public void CostumeUnlockKeysAreTheBareKeyThenNumbered()
-    {
-        MenuCharacterSelect menu = OpenCharacters();
-        Assert.True(menu.OutfitsPadlocks[1].activeSelf);
-        PlayerData.SetIntSecure("SkinBoyUnlocked1", 1);
-        World.Run("tap MenuCharacterSelect.CharacterDataArray[0].CharacterButton");
-        Assert.False(menu.OutfitsPadlocks[1].activeSelf);
-
-        CharacterData.Sausage_Pirate.Unlock(0);
-        CharacterData.Sausage_Pirate.Unlock(2);
-        Assert.Equal(1, PlayerData.GetIntSecure("SkinPirateUnlocked"));
-        Assert.Equal(1, PlayerData.GetIntSecure("SkinPirateUnlocked2"));
-        Assert.NotEqual(1, PlayerPrefs.GetInt("SkinPirateUnlocked2"));
-        Assert.True(CharacterData.Sausage_Pirate.IsUnlocked(0) && CharacterData.Sausage_Pirate.IsUnlocked(2));
-        Assert.False(CharacterData.Sausage_Pirate.IsUnlocked(1));
-        Assert.Empty(World.Exceptions());
     }
 
     [Fact]

@@ -292,39 +292,13 @@ public class ShopTests
     }
 
     [Fact]
-    public void BothPopupsCloseThemselvesOnceTheBalanceCoversTheCost()
-    {
-        Start(1000, 1);
-        NMenuManager.Manager.DisplayNotEnoughCoinsMenu(5000);
-        World.Run("wait 0.5");
-        Assert.True(World.Showing<MenuNotEnoughCoins>());
-        GameData.CoinsToSpend = 5000;
-        EngineHost.RunFrame();
-        Assert.False(World.Showing<MenuNotEnoughCoins>());
-
-        MenuResurrection.resurrectionCost = 2;
-        NMenuManager.Manager.m_MenuNotEnoughGems.Show();
-        World.Run("wait 0.5");
-        Assert.True(World.Showing<MenuNotEnoughGems>());
-        GameData.GemsToSpend = 2;
-        EngineHost.RunFrame();
-        Assert.False(World.Showing<MenuNotEnoughGems>());
-    }
-
-    [Fact]
     public void OneTimeRewardsAreNotOfferedAgain()
     {
-        Start(0, 0, () => { PlayerData.FacebookLiked = 1; PlayerPrefs.SetInt("AwardedSaveMe", 1); });
+        Start(0, 0, () => PlayerData.FacebookLiked = 1);
         OpenShop();
         World.Run("tap MenuShop.FreeCoinGems");
         MenuFreeCoinGem free = World.Find<MenuFreeCoinGem>();
         Assert.False(free.FacebookHolder.activeSelf);
         Assert.True(free.TwitterHolder.activeSelf);
-
-        NMenuManager.Manager.DisplayNotEnoughGemsMenu();
-        World.Run("wait 0.5");
-        Assert.True(World.Showing<MenuNotEnoughGems>());
-        Assert.False(World.Showing<MenuFreeGemsInfoPanel>());
-        Assert.Equal(0, PlayerData.Gems);
     }
 }

@@ -32,26 +32,25 @@ public abstract class UITweener : MonoBehaviour
     public Method method = Method.Linear;
     public float duration = 1f;
     float factor;
-    float direction = 1f;
 
     protected abstract void OnUpdate(float f);
 
     public void Reset()
     {
-        factor = direction > 0f ? 0f : 1f;
+        factor = 0f;
     }
 
+    /// <summary>The game only plays forward.</summary>
     public void Play(bool forward)
     {
-        direction = forward ? 1f : -1f;
         enabled = true;
     }
 
     protected void Update()
     {
-        factor = Mathf.Clamp01(factor + direction * Time.deltaTime / duration);
+        factor = Mathf.Clamp01(factor + Time.deltaTime / duration);
         OnUpdate(Ease(factor));
-        if (factor == (direction > 0f ? 1f : 0f))
+        if (factor == 1f)
             enabled = false;
     }
 
@@ -74,7 +73,6 @@ public abstract class UITweener : MonoBehaviour
         if (tween == null)
             tween = go.AddComponent<T>();
         tween.duration = duration;
-        tween.direction = 1f;
         tween.factor = 0f;
         tween.enabled = true;
         return tween;

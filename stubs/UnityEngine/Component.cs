@@ -1,5 +1,4 @@
 // Stand-in for the engine's Component, Behaviour, MonoBehaviour and Transform.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -19,10 +18,6 @@ namespace UnityEngine
         internal virtual bool IsEnabled { get { return true; } }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
     }
 
     public class Behaviour : Component

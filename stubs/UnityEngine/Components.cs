@@ -1,5 +1,5 @@
 // Stand-in for the engine's built-in components and assets: Camera, AudioSource, AudioClip, Material,
-// Renderer, ParticleSystem, Animation with its AnimationStates, AnimationClip.
+// MeshRenderer, ParticleSystem, Animation with its AnimationStates, AnimationClip.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,20 +20,16 @@ namespace UnityEngine
         }
     }
 
-    public sealed class AudioClip : Object
-    {
-        internal AudioClip() { }
-    }
+    public sealed class AudioClip : Object { }
 
     public sealed class AudioSource : Behaviour
     {
         public float volume = 1f;
         public bool mute, loop;
         public AudioClip clip;
-        bool playing;
-        public bool isPlaying { get { return playing; } }
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
         /// <summary>Stand-in only: the clip PlayOneShot played last.</summary>
         public AudioClip LastOneShot { get; private set; }
         public void PlayOneShot(AudioClip clip) { LastOneShot = clip; }
@@ -42,20 +38,17 @@ namespace UnityEngine
     public sealed class Material : Object
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        internal Material() { }
         public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
         public float GetFloat(string propertyName) { return floats.TryGetValue(propertyName, out float v) ? v : 0f; }
     }
 
-    public class Renderer : Component { }
-    public sealed class MeshRenderer : Renderer { }
+    public sealed class MeshRenderer : Component { }
 
     public sealed class ParticleSystem : Component
     {
-        bool playing;
-        public bool isPlaying { get { return playing; } }
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
     }
 
     public sealed class AnimationClip : Object
@@ -90,12 +83,11 @@ namespace UnityEngine
         public bool isPlaying { get { return states.Exists(s => s.playing); } }
         public bool IsPlaying(string name) { return states.Exists(s => s.name == name && s.playing); }
 
-        public bool Play(string animation)
+        public void Play(string animation)
         {
             AnimationState s = this[animation];
             foreach (AnimationState o in states) if (o != s) { o.playing = false; o.time = 0; }
             s.playing = true;
-            return true;
         }
         public void CrossFade(string animation) { Play(animation); }
         public void Rewind(string name) { this[name].time = 0; }

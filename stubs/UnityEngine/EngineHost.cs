@@ -13,7 +13,6 @@ namespace UnityEngine
         public const float FrameTime = 1f / 60f;
 
         internal static int frameCount;
-        internal static bool assetMode;
         internal static readonly List<GameObject> sceneObjects = new List<GameObject>();
         internal static readonly List<Component> live = new List<Component>();
         internal static readonly List<Object> pendingDestroys = new List<Object>();
@@ -53,7 +52,7 @@ namespace UnityEngine
                 for (int i = 0; i < live.Count; i++)
                 {
                     Component c = live[i];
-                    if (c.started || !c.awoken || c.destroyed || !c.onState) continue;
+                    if (c.started || !c.onState) continue;
                     c.started = any = true;
                     Send(c, "Start");
                 }
@@ -62,7 +61,7 @@ namespace UnityEngine
             for (int i = 0; i < n; i++)
             {
                 Component c = live[i];
-                if (c.started && c.onState && !c.destroyed) Send(c, "Update");
+                if (c.started && c.onState) Send(c, "Update");
             }
             n = coroutines.Count;
             for (int i = 0; i < n; i++)
@@ -71,7 +70,7 @@ namespace UnityEngine
                 if (!co.done && !co.stopped && Ready(co)) Step(co);
             }
             coroutines.RemoveAll(co => co.done || co.stopped);
-            foreach (Component c in live) if (c is Animation a && a.onState && !c.destroyed) a.Advance(FrameTime);
+            foreach (Component c in live) if (c is Animation a && a.onState) a.Advance(FrameTime);
             while (pendingDestroys.Count > 0)
             {
                 Object o = pendingDestroys[0];
@@ -80,7 +79,7 @@ namespace UnityEngine
             }
             foreach (AsyncOperation op in levelLoads.ToArray())
             {
-                if (++op.steps < 10) { op.progress = Math.Min(op.steps, 9) / 10f; continue; }
+                if (++op.steps < 10) { op.progress = op.steps / 10f; continue; }
                 levelLoads.Remove(op);
                 DestroyScene();
                 op.progress = 1f;
@@ -108,9 +107,7 @@ namespace UnityEngine
         {
             DestroyScene();
             coroutines.Clear();
-            pendingDestroys.Clear();
             levelLoads.Clear();
-            keysDown.Clear();
             Resources.cache.Clear();
             frameCount = 0;
             Log.Clear();
@@ -151,14 +148,10 @@ namespace UnityEngine
             if (m != null) Call(c, m);
         }
 
-        // Exceptions are logged and the loop goes on; a message that returns an IEnumerator runs as a coroutine.
+        // Exceptions are logged and the loop goes on.
         internal static void Call(Component c, MethodInfo m)
         {
-            try
-            {
-                object r = m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, null, null);
-                if (r is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e);
-            }
+            try { m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, null, null); }
             catch (Exception e) { Debug.LogException(e); }
         }
 
@@ -171,7 +164,7 @@ namespace UnityEngine
                 c.awoken = true;
                 Send(c, "Awake");
             }
-            if (!c.awoken || c.destroyed) return;
+            if (!c.awoken) return;
             bool active = c.gameObject.activeInHierarchy, on = active && c.IsEnabled;
             if (on && !c.onState) { c.onState = true; Send(c, "OnEnable"); }
             else if (!on && c.onState) { c.onState = false; Send(c, "OnDisable"); }
@@ -212,8 +205,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner };
-            co.stack.Push(routine);
+            var co = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(co);
             Step(co);
             return co;
@@ -224,25 +216,15 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines) if (co.owner == (object)owner) co.stopped = true;
         }
 
-        // Runs to the next yield; nested IEnumerators run in place.
+        // Runs to the next yield.
         static void Step(Coroutine co)
         {
-            while (co.stack.Count > 0)
-            {
-                if (co.stopped) return;
-                IEnumerator top = co.stack.Peek();
-                try
-                {
-                    if (!top.MoveNext()) { co.stack.Pop(); continue; }
-                }
-                catch (Exception e) { Debug.LogException(e); co.done = true; return; }
-                if (top.Current is IEnumerator inner) { co.stack.Push(inner); continue; }
-                co.wait = top.Current;
-                co.readyFrame = frameCount + 1;
-                if (co.wait is WaitForSeconds w) co.readyTime = Time.time + w.seconds;
-                return;
-            }
-            co.done = true;
+            try { co.done = !co.routine.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); co.done = true; }
+            if (co.done) return;
+            co.wait = co.routine.Current;
+            co.readyFrame = frameCount + 1;
+            if (co.wait is WaitForSeconds w) co.readyTime = Time.time + w.seconds;
         }
 
         static bool Ready(Coroutine co)
@@ -259,21 +241,19 @@ namespace UnityEngine
         internal static Object Instantiate(Object original)
         {
             if ((object)original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original is Component oc ? oc.gameObject : original as GameObject;
-            if ((object)src == null) { Object copy = (Object)Activator.CreateInstance(original.GetType(), true); CopyFields(original, copy, new Dictionary<object, object>(), 0); copy.name = original.name; return copy; }
+            var src = (GameObject)original;
             var map = new Dictionary<object, object>();
             GameObject root = CloneTree(src, map);
             root.name = src.name + "(Clone)";
             foreach (var kv in map)
                 if (kv.Key is Component) CopyFields(kv.Key, kv.Value, map, 0);
             RefreshTree(root);
-            return (Object)map[original];
+            return root;
         }
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
         {
             var go = new GameObject(src.name, false);
-            go.layer = src.layer;
             go.SetActiveRaw(src.activeSelf);
             map[src] = go;
             map[src.transform] = go.transform;
@@ -300,7 +280,7 @@ namespace UnityEngine
 
         static bool Serializable(Type t)
         {
-            if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
+            if (t.IsArray) return Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
             return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || SerializableClass(t);
         }
@@ -363,8 +343,7 @@ namespace UnityEngine
 
         static bool Fillable(Type t)
         {
-            return t == typeof(GameObject) || t == typeof(AudioClip) || t == typeof(Material) || SerializableClass(t)
-                || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour));
+            return t == typeof(GameObject) || t == typeof(AudioClip) || t == typeof(Material) || SerializableClass(t) || typeof(Component).IsAssignableFrom(t);
         }
 
         static object Blank(Type t, string name, Component owner, int depth)
@@ -390,8 +369,7 @@ namespace UnityEngine
             {
                 result = go.AddComponent(t);
                 if (depth < 3)
-                    foreach (Component c in go.components.ToArray())
-                        if (!(c is Transform)) FillObject(c, c, depth + 1);
+                    foreach (Component c in go.components.ToArray()) FillObject(c, c, depth + 1);
             }
             go.SetActive(true);
             return result;

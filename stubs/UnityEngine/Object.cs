@@ -20,8 +20,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return o != null; }
 
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
         public static Object Instantiate(Object original) { return EngineHost.Instantiate(original); }
 
         // Takes effect at the end of the frame.
@@ -46,7 +44,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, EngineHost.assetMode) { }
+        public GameObject(string name) : this(name, false) { }
         internal GameObject(string name, bool asset)
         {
             this.name = name;
@@ -73,17 +71,17 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            foreach (Component c in components) if (c is T t && !c.destroyed) return t;
+            foreach (Component c in components) if (c is T t) return t;
             return default(T);
         }
         public Component GetComponent(Type type)
         {
-            foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+            foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
             return null;
         }
         public Component GetComponent(string type)
         {
-            foreach (Component c in components) if (c.GetType().Name == type && !c.destroyed) return c;
+            foreach (Component c in components) if (c.GetType().Name == type) return c;
             return null;
         }
 
@@ -96,7 +94,7 @@ namespace UnityEngine
         static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
         {
             if (!includeInactive && !go.activeInHierarchy) return;
-            foreach (Component c in go.components) if (c is T t && !c.destroyed) list.Add(t);
+            foreach (Component c in go.components) if (c is T t) list.Add(t);
             foreach (Transform child in go.transform.children) Collect(child.gameObject, includeInactive, list);
         }
 
@@ -106,8 +104,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { r.m_Type0, r.m_Type1 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             Component c = AddRaw(type);
             EngineHost.Refresh(c);
             return c;
@@ -126,15 +123,11 @@ namespace UnityEngine
         // Calls the method of that name (any access) on every component of this object.
         public void SendMessage(string methodName)
         {
-            bool found = false;
             foreach (Component c in components.ToArray())
             {
                 var m = EngineHost.FindMethod(c.GetType(), methodName);
-                if (m == null || c.destroyed) continue;
-                found = true;
-                EngineHost.Call(c, m);
+                if (m != null) EngineHost.Call(c, m);
             }
-            if (!found) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
     }
 }

@@ -35,7 +35,7 @@ namespace UnityEngine
         public static int height { get { return 1136; } }
     }
 
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
+    public enum DeviceType { Desktop }
 
     public static class SystemInfo
     {
@@ -46,19 +46,19 @@ namespace UnityEngine
         public static DeviceType deviceType { get { return DeviceType.Desktop; } }
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
         public static bool GetKeyDown(KeyCode key) { return EngineHost.keysDown.Contains(key); }
     }
 
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+    public enum ThreadPriority { High }
 
     public static class Application
     {
-        public static int targetFrameRate { get; set; } = -1;
-        public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
+        public static int targetFrameRate;
+        public static ThreadPriority backgroundLoadingPriority;
         public static string absoluteURL { get { return ""; } }
         public static string persistentDataPath { get { return EngineHost.DataPath; } }
         public static void Quit() { EngineHost.QuitRequested = true; }
@@ -101,10 +101,8 @@ namespace UnityEngine
                 foreach (string line in File.ReadAllLines(FilePath))
                 {
                     string[] p = line.Split('\t');
-                    if (p.Length != 3) continue;
-                    string v = Unescape(p[2]);
-                    prefs[Unescape(p[0])] = p[1] == "i" ? int.Parse(v, CultureInfo.InvariantCulture)
-                        : p[1] == "f" ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+                    prefs[p[0]] = p[1] == "i" ? int.Parse(p[2], CultureInfo.InvariantCulture)
+                        : p[1] == "f" ? float.Parse(p[2], CultureInfo.InvariantCulture) : (object)p[2];
                 }
                 return prefs;
             }
@@ -126,24 +124,10 @@ namespace UnityEngine
             foreach (var kv in Prefs)
             {
                 string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-                string value = kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
-                sb.Append(Escape(kv.Key)).Append('\t').Append(type).Append('\t').Append(Escape(value)).Append('\n');
+                sb.Append(kv.Key).Append('\t').Append(type).Append('\t').Append(Convert.ToString(kv.Value, CultureInfo.InvariantCulture)).Append('\n');
             }
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, sb.ToString());
-        }
-
-        static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
-        static string Unescape(string s)
-        {
-            var sb = new StringBuilder();
-            for (int i = 0; i < s.Length; i++)
-            {
-                if (s[i] != '\\' || i + 1 == s.Length) { sb.Append(s[i]); continue; }
-                char c = s[++i];
-                sb.Append(c == 't' ? '\t' : c == 'n' ? '\n' : c == 'r' ? '\r' : c);
-            }
-            return sb.ToString();
         }
     }
 
@@ -152,11 +136,8 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, GameObject> cache = new Dictionary<string, GameObject>();
 
-        public static Object Load(string path, Type systemTypeInstance)
-        {
-            GameObject go = (GameObject)Load(path);
-            return systemTypeInstance == typeof(GameObject) || (object)go == null ? go : go.GetComponent(systemTypeInstance);
-        }
+        // Only GameObjects are loaded with a type.
+        public static Object Load(string path, Type systemTypeInstance) { return Load(path); }
 
         public static Object Load(string path)
         {
@@ -164,15 +145,8 @@ namespace UnityEngine
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".prefab");
             if (!File.Exists(file)) return null;
             go = new GameObject(Path.GetFileName(path), true);
-            foreach (string line in File.ReadAllLines(file))
-            {
-                string name = line.Trim();
-                if (name.Length == 0) continue;
-                Type type = FindType(name);
-                if (type == null) Debug.LogError("Resources.Load: unknown component " + name + " in " + path);
-                else go.AddComponent(type);
-            }
-            foreach (Component c in go.components.ToArray()) if (!(c is Transform)) EngineHost.Fill(c);
+            foreach (string line in File.ReadAllLines(file)) go.AddComponent(FindType(line));
+            foreach (Component c in go.components.ToArray()) EngineHost.Fill(c);
             cache[path] = go;
             return go;
         }
@@ -182,7 +156,7 @@ namespace UnityEngine
             foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type t = asm.GetType(name) ?? asm.GetType("UnityEngine." + name);
-                if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
+                if (t != null) return t;
             }
             return null;
         }
@@ -194,9 +168,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 
     public class YieldInstruction { }
@@ -214,7 +187,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<System.Collections.IEnumerator> stack = new Stack<System.Collections.IEnumerator>();
+        internal System.Collections.IEnumerator routine;
         internal object wait;
         internal int readyFrame;
         internal float readyTime;

@@ -67,6 +67,7 @@ public class CharacterData
         {
             Price = new int[] { 10000, -25 },
             Name = "Silly",
+            IsFree = true,
             PosOnBar = 3,
             PrefabName = "Max",
             Description = "Its a boy on a bike!",

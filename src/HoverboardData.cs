@@ -82,11 +82,11 @@ public class HoverboardData {
             m_SaveType = SaveType.BasicScramble
         };
 
-        // No CharacterId is set, so it keeps 0; with no IsFree entry shown, no board is unlocked
-        // by default here.
+        // No CharacterId is set, so it keeps 0; the starting board, free to every player.
         JohnnyBravoHoverboard = new HoverboardData
         {
             Price = 10000,
+            IsFree = true,
             Name = "Burst",
             PrefabName = "Max's Bike",
             Description = "Its a boys bike!",

@@ -349,9 +349,8 @@ public class MenuMain2 : IMenu {
             StartCameraTransition();
 			StartCoroutine(AnimatedShow());  
             
-            // This path checks only video availability. FakeLoading also requires
-            // PlayerData.CanShowGemVideo.
-            if (AVAdColonyManager.Instance.VideoAvailable(2))
+            // As in FakeLoading, the gem video's daily limit applies too.
+            if (AVAdColonyManager.Instance.VideoAvailable(2) && PlayerData.CanShowGemVideo())
             {
                 FreeStuff.gameObject.SetActive(true);
             }

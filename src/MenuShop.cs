@@ -136,6 +136,11 @@ public class MenuShop : IMenu
         {
             ConsumableItems[i].SetAmount();
         }
+
+        for (int i = 0; i < ResourceItems.Length; i++)
+        {
+            ResourceItems[i].SetPriceAndDescription();
+        }
     }
 
     void UpdateCoinGem()

@@ -275,19 +275,25 @@ public class NMenuManager : MonoBehaviour
 		m_MenuNotEnoughGems.Hide();
 	}
 	
+	private bool m_PlayPending;
+	
 	/// <summary>
-	/// The main menu slides out after calling this, so the run starts once that slide is over.
+	/// The main menu slides out after calling this, so the run starts once that slide is over; a
+	/// call while that start is pending is ignored.
 	/// </summary>
 	public void PlayGame()
 	{
-		StartCoroutine(PlayAfterSlideOut());
+		if (!m_PlayPending)
+			StartCoroutine(PlayAfterSlideOut());
 	}
 	
 	IEnumerator PlayAfterSlideOut()
 	{
+		m_PlayPending = true;
 		yield return new WaitForSeconds(IMenu.TWEEN_POSITION_TIME);
 		// One more frame, so the slide-out's own wait ends first.
 		yield return null;
+		m_PlayPending = false;
 		ClearToZero();
 		RestartGame();
 		DisplayPlayMenu();

@@ -98,6 +98,12 @@ public class MainMenuTests
         Assert.Equal(1, PlayerData.GliderSelected);
         Assert.True(menu.BikeDataArray[2].GreenTick.gameObject.activeSelf);
         Assert.False(menu.BikeDataArray[0].GreenTick.gameObject.activeSelf);
+
+        // The starting rider and board are owned: taking them back costs nothing.
+        World.Run("tap MenuCharacterSelect.BikeDataArray[0].BikeButton", "tap MenuCharacterSelect.EquipButton");
+        World.Run("tap MenuCharacterSelect.Characters", "tap MenuCharacterSelect.CharacterDataArray[0].CharacterButton", "tap MenuCharacterSelect.EquipButton");
+        Assert.Equal(0, PlayerData.BikeSelected);
+        Assert.Equal(0, PlayerData.CharacterSelected);
         Assert.Equal(0, GameData.CoinsToSpend);
         Assert.Empty(World.Exceptions());
     }
@@ -161,7 +167,8 @@ public class MainMenuTests
         GameData.CoinsCollectedOnRun = 30;
         GameData.CoinHUDString = "30";
         GameData.HitHighscore = true;
-        World.Run("tap MenuMain2.TapToPlay", "wait 1");
+        // A double tap starts one run.
+        World.Run("tap MenuMain2.TapToPlay", "tap MenuMain2.TapToPlay", "wait 1");
         Assert.Equal(new[] { "MenuPlay" }, Shown());
         Assert.Equal(GameState.Playing, GameData.GameState);
         Assert.Equal(0, GameData.ScoreThisRun + GameData.DistanceThisRun + GameData.CoinsCollectedOnRun);
@@ -252,6 +259,8 @@ public class MainMenuTests
     {
         string today = DateTime.Today.ToString("yyyy-MM-dd");
         World.StartMain(_ => { PlayerPrefs.SetInt("GemVideosToday", 5); PlayerPrefs.SetString("GemVideoDate", today); });
+        Assert.False(World.Find<MenuMain2>().FreeStuff.gameObject.activeSelf);
+        World.Run("tap MenuMain2.Settings", "wait 1", "back", "wait 1");
         Assert.False(World.Find<MenuMain2>().FreeStuff.gameObject.activeSelf);
         World.StartMain(_ => { PlayerPrefs.SetInt("GemVideosToday", 5); PlayerPrefs.SetString("GemVideoDate", "2000-01-01"); });
         Assert.True(World.Find<MenuMain2>().FreeStuff.gameObject.activeSelf);

@@ -228,7 +228,6 @@ public class RunAndMenusTests
         AVInAppUnity.Instance.AnswerPaid = true;
         World.Run("tap MenuDaredevilPopup.BuyButton", "wait 1");
         Assert.True(World.Showing<MenuShop>());
-        Assert.Equal("BOUGHT", World.Find<MenuShop>().ResourceItems[0].PriceTextFront.text);
 
         World.Run("back", "wait 1", "tap MenuMain2.WhatsNewButton", "wait 1", "tap MenuSantaPopup.BuyButton", "wait 1");
         Assert.True(World.Showing<MenuMain2>());

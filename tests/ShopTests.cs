@@ -128,8 +128,10 @@ public class ShopTests
         Assert.Equal("INFO", shop.ResourceItems[0].PriceTextFront.text);
         Assert.Contains("showing: MenuDaredevilPopup", World.Run("tap MenuShop.ResourceItems[0].BuyButton"));
 
-        Start(0, 0, () => CharacterData.GetDataForID(BMXCharacterBikeIds.SAUSAGE_KING).Unlock(0));
-        shop = OpenShop();
+        // Bought elsewhere (the character screen), the tile reads BOUGHT on the next show.
+        World.Run("wait 1", "back", "wait 1", "back", "wait 1");
+        CharacterData.GetDataForID(BMXCharacterBikeIds.SAUSAGE_KING).Unlock(0);
+        OpenShop();
         Assert.Equal("BOUGHT", shop.ResourceItems[0].PriceTextFront.text);
         Assert.Contains("showing: MenuShop\n", World.Run("tap MenuShop.ResourceItems[0].BuyButton"));
         Assert.Empty(World.Exceptions());
@@ -213,6 +215,13 @@ public class ShopTests
         Assert.Equal(5, PlayerData.Gems);
         Assert.Equal(1, PlayerPrefs.GetInt("AwardedSaveMe"));
         Assert.False(World.Showing<MenuFreeGemsInfoPanel>());
+        Assert.True(World.Showing<MenuResurrection>());
+
+        // The back key closes the panel through the same grant.
+        Start(0, 0, () => PlayerData.Revived = true);
+        CrashAndTapSaveMe();
+        World.Run("wait 1", "back");
+        Assert.Equal(5, PlayerData.Gems);
         Assert.True(World.Showing<MenuResurrection>());
         Assert.Empty(World.Exceptions());
     }

@@ -49,7 +49,7 @@ public static class GameScene
             Popup<MenuFacebookPopupMainMenu>("CloseButton", "ConnectButton"),
             Popup<MenuSantaPopup>("CloseButton", "BuyButton", "PriceFront", "PriceBack", "BoxAmountFront", "BoxAmountBack", "TimeRemainFront", "TimeRemainBack"),
             Popup<MenuDaredevilPopup>("CloseButton", "BuyButton", "PriceFront", "PriceBack"),
-            Menu<MenuMysteryCard>(), Menu<IMenu>("MenuMysteryCardPopup")
+            Menu<MenuMysteryCard>(), MysteryCardPopup()
         };
         // The manager holds each menu in the slot of its type; added last, its Start runs after
         // the menus' Starts.
@@ -337,6 +337,14 @@ public static class GameScene
         return m;
     }
 
+    static MenuMysteryCardPopup MysteryCardPopup()
+    {
+        MenuMysteryCardPopup m = Menu<MenuMysteryCardPopup>();
+        Text(Put(m, "VideoButton", m.gameObject, 0f, 0f), "Video");
+        Text(Put(m, "CloseButton", m.gameObject, 0f, -2f), "Close");
+        return m;
+    }
+
     /// <summary>A popup that scales in its Holder, with these fields inside the holder.</summary>
     static T Popup<T>(params string[] fields) where T : IMenu
     {
@@ -347,9 +355,9 @@ public static class GameScene
         return m;
     }
 
-    static T Menu<T>(string name = null) where T : IMenu
+    static T Menu<T>() where T : IMenu
     {
-        T menu = Obj(name ?? typeof(T).Name, Root).AddComponent<T>();
+        T menu = Obj(typeof(T).Name, Root).AddComponent<T>();
         menu.Panel = menu.gameObject;
         return menu;
     }

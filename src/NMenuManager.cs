@@ -25,7 +25,7 @@ public class NMenuManager : MonoBehaviour
 	public MenuFreeCoinGem m_MenuFreeCoinGem;
 	public MenuGetJar m_MenuGetJar;
 	public MenuMysteryCard m_MenuMysteryCard;
-	public IMenu m_MenuMysteryCardPopup;
+	public MenuMysteryCardPopup m_MenuMysteryCardPopup;
 	public MenuHighScore m_MenuHighScore;
 	public MenuDeath m_MenuDeath;
 	public MenuResurrection m_MenuResurrection;

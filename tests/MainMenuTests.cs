@@ -155,6 +155,16 @@ public class MainMenuTests
         World.Run("tap MenuCharacterSelect.EquipButton");
         Assert.Equal(new[] { "MenuMysteryCardPopup" }, Shown());
         Assert.Equal(0, PlayerData.CharacterSelected);
+
+        // The popup's video shows a card: one token more for a locked token rider, saved.
+        World.Run("tap MenuMysteryCardPopup.VideoButton");
+        Assert.Equal(new[] { "MenuMysteryCard" }, Shown());
+        Assert.Equal(18, File.ReadAllLines(Path.Combine(EngineHost.DataPath, "PlayerPrefs.txt"))
+            .Where(l => l.Contains("Tokens\ti\t")).Sum(l => int.Parse(l.Split('\t')[2])));
+        World.Run("tap MenuMysteryCard.CloseButton");
+        Assert.Equal(new[] { "MenuMysteryCardPopup" }, Shown());
+        World.Run("tap MenuMysteryCardPopup.CloseButton");
+        Assert.Equal(new[] { "MenuCharacterSelect" }, Shown());
         Assert.Empty(World.Exceptions());
     }
 

@@ -6,7 +6,7 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// A player's touches, one command a line: tap, back, wait, crash, screen, quit.
+/// A player's touches, one command a line: tap, back, wait, crash, ring, screen.
 /// </summary>
 public static class Commands
 {
@@ -37,10 +37,11 @@ public static class Commands
                     ((GamePlayer)Find(typeof(GamePlayer))).Crash();
                     EngineHost.RunFrame();
                     return Showing();
+                case "ring":
+                    Ring(int.Parse(words[1]));
+                    return "";
                 case "screen":
                     return Screen();
-                case "quit":
-                    return "";
             }
             return "unknown command: " + line + "\n";
         }
@@ -48,6 +49,24 @@ public static class Commands
         {
             return "Exception: " + e.GetType().Name + ": " + e.Message + "\n";
         }
+    }
+
+    /// <summary>
+    /// The runner meets a ring of that many coins on its cell and collects it: the ring runs, frame
+    /// by frame, until it has paid its coins to the run, then is released, as the level would.
+    /// </summary>
+    static void Ring(int amount)
+    {
+        GameCoinManager coins = GameCoinManager.GetInstance();
+        CoinCircleGenerator ring = new CoinCircleGenerator();
+        ring.OnStart(GameData.PlayerCurrentCell, coins, amount, Vector3.zero);
+        ring.CollectAllCoins(coins);
+        while (ring.active)
+        {
+            ring.OnUpdate();
+            EngineHost.RunFrame();
+        }
+        ring.Release();
     }
 
     /// <summary>

@@ -234,6 +234,8 @@ public static class GameScene
         GameObject word = Put(m, "WODHolder", panel, 0f, 2f);
         Put(m, "WOD", word);
         Put(m, "WODOutline", word);
+        // Half-size letters: the longest daily words (six letters) fit the visible width.
+        m.WOD.scale = m.WODOutline.scale = Vector3.one * 0.5f;
         // One panel per day of PlayerData.DailyRewards.
         m.TaskPanels = new MenuDailyTask.TaskPanel[PlayerData.DailyRewards.Length];
         for (int i = 0; i < m.TaskPanels.Length; i++)
@@ -376,7 +378,10 @@ public static class GameScene
         Root.SetActive(false);
     }
 
-    /// <summary>Fills what is still null (blank objects, DESIGN 2.2), then activates the scene.</summary>
+    /// <summary>
+    /// Fills what is still null with blank objects (EngineHost.Fill, the references a scene would
+    /// hand in), then activates the scene.
+    /// </summary>
     static void End()
     {
         var filled = new HashSet<Component>();

@@ -27,6 +27,9 @@ public static class Program
                 Console.WriteLine(shown = now);
         }
 
+        // The main scene's first frame: its menus start and the main menu shows.
+        EngineHost.RunFrame();
+
         string command;
         while (!EngineHost.QuitRequested && (command = Console.ReadLine()) != null && command.Trim() != "quit")
         {

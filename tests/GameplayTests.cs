@@ -265,6 +265,7 @@ public class GameplayTests
         World.Reset();
         new GameObject("PoolingManager").AddComponent<PoolingManager>();
         GameObject prefab = Prefab("Coin");
+        Assert.False(PoolingManager.GetIsOneInPool(prefab));
         AVManagedGameObject first = PoolingManager.Create(prefab, Vector3.one);
         AVManagedGameObject second = PoolingManager.Create(prefab);
         Assert.NotSame(first.gameObject, second.gameObject);
@@ -275,33 +276,22 @@ public class GameplayTests
         Assert.Single(pooled.Renderers);
 
         PoolingManager.Recycle(first);
+        PoolingManager.Recycle((AVManagedGameObject)null);
         Assert.False(first.gameObject.activeSelf);
+        Assert.True(PoolingManager.GetIsOneInPool(prefab));
+        // Pools are kept per prefab.
+        Assert.NotSame(first, PoolingManager.Create(Prefab("Gem")));
         Assert.Same(first, PoolingManager.Create(prefab, Vector3.up));
         Assert.True(first.gameObject.activeSelf);
         Assert.Equal(Vector3.up, first.transform.position);
 
+        PoolingManager.Recycle(second);
         PoolingManager._NUKE();
+        Assert.False(PoolingManager.GetIsOneInPool(prefab));
         EngineHost.RunFrame();
         Assert.True(first.gameObject == null && second.gameObject == null);
         Assert.NotSame(first, PoolingManager.Create(prefab));
         Assert.Empty(World.Exceptions());
-    }
-
-    [Fact]
-    public void PoolsAreKeptPerPrefabAndEmptyAfterNuke()
-    {
-        World.Reset();
-        new GameObject("PoolingManager").AddComponent<PoolingManager>();
-        GameObject coin = Prefab("Coin"), gem = Prefab("Gem");
-        Assert.False(PoolingManager.GetIsOneInPool(coin));
-        AVManagedGameObject made = PoolingManager.Create(coin);
-        Assert.False(PoolingManager.GetIsOneInPool(coin));
-        PoolingManager.Recycle(made);
-        PoolingManager.Recycle((AVManagedGameObject)null);
-        Assert.True(PoolingManager.GetIsOneInPool(coin));
-        Assert.NotSame(made, PoolingManager.Create(gem));
-        PoolingManager._NUKE();
-        Assert.False(PoolingManager.GetIsOneInPool(coin));
     }
 
     [Fact]

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -30,5 +32,26 @@ public class LoadingTests
         GameObject[] others = { main.DailyObject, main.FriendsObject, main.CharactersObject, main.ShopObject, main.FreeButtonObject, main.MysteryCards.gameObject };
         Assert.DoesNotContain(others, Commands.OnScreen);
         Assert.Empty(World.Exceptions());
+    }
+
+    [Fact]
+    public void TheStartShowsOnlyTheMainMenuToTheFirstCommand()
+    {
+        string folder = World.Reset();
+        TextReader input = Console.In;
+        TextWriter output = Console.Out;
+        var printed = new StringWriter();
+        Console.SetIn(new StringReader("screen\n"));
+        Console.SetOut(printed);
+        try
+        {
+            Program.Main(new[] { "--data", folder });
+        }
+        finally
+        {
+            Console.SetIn(input);
+            Console.SetOut(output);
+        }
+        Assert.EndsWith("> screen\nMenuMain2:\n", printed.ToString());
     }
 }

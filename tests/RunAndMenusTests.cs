@@ -5,9 +5,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 18 to 24 (daily task, death screen, revive, high score, settings, Facebook popups, resource
-/// pack and Santa popups), then the rules they rest on. No runner plays here, so a test gives the
-/// run its score, distance and coins the way the runner would, through GameData.
+/// The daily task, the end of a run (death screen, revive, high score), settings, the Facebook,
+/// resource-pack and Santa popups, then the rules they rest on. No level runs here: a run collects
+/// coins through the example's coin rings, or a test gives the run its score, distance and coins
+/// the way the runner would, through GameData.
 /// </summary>
 public class RunAndMenusTests
 {
@@ -36,14 +37,22 @@ public class RunAndMenusTests
     [Fact]
     public void DailyTaskShowsCountdownWordPrizeAndTicksThenAchievementsAndMissions()
     {
-        World.StartMain(Saved("SavedNumberOfRuns", 1, "DailyTaskDate", Today(), "DailyTaskWord", "JUMP",
-            "DailyTaskProgress", "JU", "DailyTaskDays", 3));
+        World.StartMain(Saved("SavedNumberOfRuns", 1, "DailyTaskDate", Today(), "DailyTaskWord", "MAGNET",
+            "DailyTaskProgress", "MA", "DailyTaskDays", 3));
         World.Run("tap MenuMain2.Daily", "wait 1", "tap MenuMissions.DailyTaskButton", "wait 1");
         Assert.True(World.Showing<MenuDailyTask>());
         MenuDailyTask daily = World.Find<MenuDailyTask>();
+        // The countdown is drawn when its seconds change: with the clock at hh:mm:59 it reads 0 and
+        // is drawn a real second later.
+        for (int i = 0; i < 30 && daily.TimeRemainingLabel.text == ""; i++)
+        {
+            System.Threading.Thread.Sleep(50);
+            EngineHost.RunFrame();
+        }
         Assert.InRange((DateTime.Today.AddDays(1) - DateTime.Now - TimeSpan.Parse(daily.TimeRemainingLabel.text)).TotalSeconds, -2, 2);
-        Assert.Equal("JUMP", daily.WODOutline.text);
-        Assert.Equal("JU", daily.WOD.text);
+        Assert.Equal("MAGNET", daily.WODOutline.text);
+        Assert.Equal("MA", daily.WOD.text);
+        Assert.True(Commands.OnScreen(daily.WODOutline.gameObject));
         Assert.Equal("WIN 3", daily.Prize.text);
         Assert.True(daily.PrizeGem.activeSelf && !daily.PrizeCoin.activeSelf);
         Assert.Equal("3 GEMS", daily.TaskPanels[3].Prize.text);
@@ -135,11 +144,12 @@ public class RunAndMenusTests
     {
         World.StartMain(Saved(Veteran.Concat(new object[] { "BestScore", 50 }).ToArray()));
         StartRun();
-        GameData.AddScoreToRun(120);
+        World.Run("ring 6", "ring 6");
         Die();
         Assert.True(World.Showing<MenuHighScore>());
         MenuHighScore high = World.Find<MenuHighScore>();
-        Assert.Equal("120", high.HighScore.text);
+        Assert.Equal((120 * GameData.ScoreMultiplier).ToString(), high.HighScore.text);
+        Assert.Equal(12, GameData.CoinsCollectedOnRun);
         Assert.Equal(1, high.CharacterHolder.transform.childCount);
         AudioSource music = Camera.main.audio;
         Assert.False(music.isPlaying);

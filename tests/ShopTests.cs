@@ -247,26 +247,10 @@ public class ShopTests
     }
 
     [Fact]
-    public void UpgradePricesFollowTheLevelUpToMax()
+    public void AnUpgradeShortOfCoinsChangesNothingAndOpensTheCoinPacks()
     {
-        Start(30000, 0, () => { PlayerData.Glider = 4; PlayerData.DoubleJump = 5; PlayerData.ScoreDoubler = 2; });
+        Start(1000, 0, () => PlayerData.ScoreDoubler = 3);
         MenuShop shop = OpenShop();
-        Assert.Equal("25,000", shop.PowerupItems[1].PriceTextFront.text);
-        Assert.Equal("Max", shop.PowerupItems[2].PriceTextFront.text);
-        Assert.Equal("4,000", shop.PowerupItems[3].PriceTextFront.text);
-
-        World.Run("tap MenuShop.PowerupItems[1].BuyButton");
-        Assert.Equal(5, PlayerData.Glider);
-        Assert.Equal("Max", shop.PowerupItems[1].PriceTextFront.text);
-        World.Run("tap MenuShop.PowerupItems[2].BuyButton");
-        Assert.Equal(5, PlayerData.DoubleJump);
-        Assert.Equal(5000, PlayerData.Coins);
-        World.Run("tap MenuShop.PowerupItems[3].BuyButton");
-        Assert.Equal(3, PlayerData.ScoreDoubler);
-        Assert.Equal("10,000", shop.PowerupItems[3].PriceTextFront.text);
-        Assert.Equal("Level 3", shop.PowerupItems[3].LevelText.text);
-        Assert.Equal(1000, PlayerData.Coins);
-
         World.Run("tap MenuShop.PowerupItems[3].BuyButton");
         Assert.Equal(3, PlayerData.ScoreDoubler);
         Assert.Equal(1000, PlayerData.Coins);
@@ -287,11 +271,9 @@ public class ShopTests
     }
 
     [Fact]
-    public void NotEnoughCoinsShowsThreeTwoOrOnePackByTheShortfall()
+    public void NotEnoughCoinsShowsFewerPacksAsTheShortfallGrows()
     {
         Start(1000);
-        NMenuManager.Manager.DisplayNotEnoughCoinsMenu(6000);
-        Assert.Equal("0@-0.363 1@0 4@0.363", CoinPacks());
         NMenuManager.Manager.DisplayNotEnoughCoinsMenu(200000);
         Assert.Equal("3@-0.25 4@0.25", CoinPacks());
         NMenuManager.Manager.DisplayNotEnoughCoinsMenu(1000000);

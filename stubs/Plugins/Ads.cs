@@ -7,8 +7,7 @@ public class AVAdMobManager : AVPlugin<AVAdMobManager>
 {
     public static AVAdMobManager m_Instance { get { return Instance; } }
 
-    /// <summary>Stand-in only: whether the banner shows and how many interstitials were shown.</summary>
-    public bool BannerShowing;
+    /// <summary>Stand-in only: how many interstitials were shown.</summary>
     public int InterstitialsShown;
 
     public void CreateAdMobInterstitials()
@@ -16,14 +15,13 @@ public class AVAdMobManager : AVPlugin<AVAdMobManager>
         Debug.Log("AdMob: interstitials created");
     }
 
+    /// <summary>No banner is drawn here.</summary>
     public void ShowBanner()
     {
-        BannerShowing = true;
     }
 
     public void HideBanner()
     {
-        BannerShowing = false;
     }
 
     public void ShowAbMobIntersitial()

@@ -4,14 +4,13 @@ using UnityEngine;
 
 public class tk2dUIItem : MonoBehaviour
 {
-    public event Action OnDown, OnClick, OnUp;
+    public event Action OnDown, OnClick;
 
-    /// <summary>Stand-in only: a tap, raising OnDown, OnClick and OnUp in that order.</summary>
+    /// <summary>Stand-in only: a tap, raising OnDown, then OnClick.</summary>
     public void SimulateClick()
     {
         if (OnDown != null) OnDown();
         if (OnClick != null) OnClick();
-        if (OnUp != null) OnUp();
     }
 }
 

@@ -1,5 +1,5 @@
 // Stand-in for the engine's built-in components and assets: Camera, AudioSource, AudioClip, Material,
-// MeshRenderer, ParticleSystem, Animation with its AnimationStates, AnimationClip.
+// MeshRenderer, ParticleSystem, Animation with its AnimationStates.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -51,11 +51,6 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
     }
 
-    public sealed class AnimationClip : Object
-    {
-        public float length = 1f;
-    }
-
     [Serializable]
     public sealed class AnimationState
     {
@@ -92,7 +87,6 @@ namespace UnityEngine
         public void CrossFade(string animation) { Play(animation); }
         public void Rewind(string name) { this[name].time = 0; }
         public void Stop() { foreach (AnimationState s in states) { s.playing = false; s.time = 0; } }
-        public void AddClip(AnimationClip clip, string newName) { this[newName].length = clip.length; }
         public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
 
         internal void Advance(float dt)

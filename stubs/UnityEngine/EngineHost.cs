@@ -314,7 +314,7 @@ namespace UnityEngine
             return n;
         }
 
-        // ---- Fill (DESIGN 2.2) ----
+        // ---- Fill: the references a scene or prefab would hand each component ----
 
         // Fills every null public or [SerializeField] reference of the component with a blank object:
         // a child named after the field for GameObject/Transform/component fields, a blank asset for

@@ -90,7 +90,6 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
-        public static void InitState(int seed) { rng = new System.Random(seed); }
         // Max excluded.
         public static int Range(int min, int max) { return min < max ? rng.Next(min, max) : min; }
         // Max included.

@@ -56,6 +56,7 @@ public class GamePlayer : MonoBehaviour
 		Mission.AddProgressToMissions(MissionType.CollectCoins, GameData.CoinsCollectedOnRun);
 		Mission.AddProgressToMissions(MissionType.ScorePoints, GameData.ScoreThisRun);
 		PlayerData.CompletedTutorial = true;
+		PlayerData.Coins = GameData.CoinsToSpend;
 		PlayerData.SaveAll();
 		
 		if (PlayerData.SignedInToFacebook == 0)

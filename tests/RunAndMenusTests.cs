@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -150,6 +151,7 @@ public class RunAndMenusTests
         MenuHighScore high = World.Find<MenuHighScore>();
         Assert.Equal((120 * GameData.ScoreMultiplier).ToString(), high.HighScore.text);
         Assert.Equal(12, GameData.CoinsCollectedOnRun);
+        Assert.Contains("Coins\ti\t12", File.ReadAllLines(Path.Combine(EngineHost.DataPath, "PlayerPrefs.txt")));
         Assert.Equal(1, high.CharacterHolder.transform.childCount);
         AudioSource music = Camera.main.audio;
         Assert.False(music.isPlaying);

@@ -19,6 +19,7 @@ public class CoinCircleGenerator
 
     public bool active;
     GameCoinManager m_CoinManager;
+    stCell m_Cell;
 
     private float collectTime;
 	
@@ -29,6 +30,7 @@ public class CoinCircleGenerator
     public void OnStart(stCell cell, GameCoinManager m_CoinManager,int amount,Vector3 startPos)
     {
         this.coinsInCircle = amount;
+        m_Cell = cell;
         coinHolder = new GameObject();
         coinHolderTran = coinHolder.transform;
         coinHolderTran.position = startPos;
@@ -96,9 +98,9 @@ public class CoinCircleGenerator
                 GameData.CoinHUDString = GameData.CoinsCollectedOnRun.ToString();
                 GameData.AddScoreToRun(10 * GameData.ScoreMultiplier);
 
-                // Coins are removed from the player's current cell, which need not be the cell
-                // passed to OnStart.
-                GameData.PlayerCurrentCell.m_Coins.Remove(coins[i]);
+                // Coins are removed from the cell passed to OnStart, which need not be the
+                // player's current cell.
+                m_Cell.m_Coins.Remove(coins[i]);
                 m_CoinManager.DestroyCoin(coins[i], CoinDestroyReason.PLAYER_PICKUP);
                 // The sound plays only if the last coin is still active, so one pickup gives at
                 // most one sound.

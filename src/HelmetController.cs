@@ -39,6 +39,8 @@ public class HelmetController : MonoBehaviour
         {
             Mission.AddProgressToMissions(MissionType.UseHelmet, 1);
             isActive = true;
+            Helmet.SetActive(true);
+            if (HatHair != null) HatHair.SetActive(false);
 
             GameAudioController.PlayHelmetEquip();
         }
@@ -56,6 +58,8 @@ public class HelmetController : MonoBehaviour
             NMenuManager.Manager.GetMenuPlay().ActivatePowerup(PowerUpType.Helmet, GameData.HelmetTimeRemaining);
             Mission.AddProgressToMissions(MissionType.UseHelmet, 1);
             isActive = true;
+            Helmet.SetActive(true);
+            if (HatHair != null) HatHair.SetActive(false);
 
             GameAudioController.PlayHelmetEquip();
             return true;

@@ -279,9 +279,9 @@ public class MenuCharacterSelect : IMenu
 	
 	/// <summary>
 	/// Rebuilds the 3D preview for a character and costume. The old preview is destroyed first, so
-	/// only one preview exists at a time.
+	/// only one preview exists at a time. A tab switch only rebuilds it, so it never counts as a tap.
 	/// </summary>
-	private void MakeCharacter(int id, int costume)
+	private void MakeCharacter(int id, int costume, bool fromTabSwitch = false)
 	{
 		SetEquipText(id, costume, true);
 		
@@ -295,7 +295,7 @@ public class MenuCharacterSelect : IMenu
 			// The true flag stops this from ever buying, so a locked item does nothing here.
 			if(id == prevCharSelected && costume == prevCharacterCostumeSelected)
 			{
-				EquipOnPress(true);
+				if(!fromTabSwitch) EquipOnPress(true);
 			}
 			else
 			{
@@ -350,7 +350,7 @@ public class MenuCharacterSelect : IMenu
 	/// Boards have no outfits here, so every outfit toggle is switched off and hidden before the
 	/// board preview is built.
 	/// </summary>
-	private void MakeBike(int id, int costume)
+	private void MakeBike(int id, int costume, bool fromTabSwitch = false)
 	{
 		for(int i = 0; i < Outfits.Length; i++)
 		{
@@ -368,7 +368,7 @@ public class MenuCharacterSelect : IMenu
 			
 			if(id == prevBikeSelected && costume == prevBikeCostumeSelected)
 			{
-				EquipOnPress(true);
+				if(!fromTabSwitch) EquipOnPress(true);
 			}
 			else
 			{
@@ -435,11 +435,11 @@ public class MenuCharacterSelect : IMenu
 		int prevBike = prevBikeSelected >= 0 ? prevBikeSelected: 0;
 		if(HoverboardData.GetDataForID(prevBike).IsUnlocked)
 		{
-			MakeBike(prevBikeSelected >= 0 ? prevBikeSelected: 0, prevBikeCostumeSelected >= 0 ? prevBikeCostumeSelected: 0);
+			MakeBike(prevBikeSelected >= 0 ? prevBikeSelected: 0, prevBikeCostumeSelected >= 0 ? prevBikeCostumeSelected: 0, true);
 		}
 		else
 		{
-			MakeBike(PlayerData.BikeSelected, prevBikeCostumeSelected >= 0 ? prevBikeCostumeSelected: 0);
+			MakeBike(PlayerData.BikeSelected, prevBikeCostumeSelected >= 0 ? prevBikeCostumeSelected: 0, true);
 		}
 	}
 	
@@ -467,7 +467,7 @@ public class MenuCharacterSelect : IMenu
 		}
 		else
 		{
-			if(PlayerData.CharacterSelected != prevCharSelected)
+			if(PlayerData.CharacterSelected != prevCharSelected || PlayerData.CharacterCostumeSelected != prevCharacterCostumeSelected)
 			{
 				EquipOnPress();
 			}
@@ -504,15 +504,15 @@ public class MenuCharacterSelect : IMenu
 		}
 		
 		// Uses the previewed character and costume while that costume is unlocked. Otherwise the
-		// view falls back to the equipped character, keeping the previewed costume index.
+		// view falls back to the equipped character and its saved costume.
 		int prevChar = prevCharSelected >= 0 ? prevCharSelected: 0;
 		if(CharacterData.GetDataForID(prevChar).IsUnlocked(prevCharacterCostumeSelected >= 0 ? prevCharacterCostumeSelected: 0))
 		{
-			MakeCharacter(prevCharSelected >= 0 ? prevCharSelected: 0, prevCharacterCostumeSelected >= 0 ? prevCharacterCostumeSelected: 0);
+			MakeCharacter(prevCharSelected >= 0 ? prevCharSelected: 0, prevCharacterCostumeSelected >= 0 ? prevCharacterCostumeSelected: 0, true);
 		}
 		else
 		{
-			MakeCharacter(PlayerData.CharacterSelected, prevCharacterCostumeSelected >= 0 ? prevCharacterCostumeSelected: 0);
+			MakeCharacter(PlayerData.CharacterSelected, PlayerData.CharacterCostumeSelected, true);
 		}
 	}
 	

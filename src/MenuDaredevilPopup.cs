@@ -35,6 +35,11 @@ public class MenuDaredevilPopup : IMenu
 		AVAppConstants.InAppPurchases[daredevilInAppPos].OnBought += PopupHide;
 	}
 	
+	void OnDestroy()
+	{
+		AVAppConstants.InAppPurchases[daredevilInAppPos].OnBought -= PopupHide;
+	}
+	
 	public override void Show()
 	{
 		base.Show();

@@ -350,12 +350,12 @@ public class MenuDeath : IMenu
 		DoubleCoinButton.gameObject.SetActive(false);
 		if(GameData.CoinsCollectedOnRun >= 800 && GameData.CoinsCollectedOnRun <= 1200)
 		{
-			if( AVAdColonyManager.Instance.VideoAvailable(2))
+			if( AVAdColonyManager.Instance.VideoAvailable(AVAppConstants.AdColonyCoinDoubler))
 			{
 				DoubleCoinButton.gameObject.SetActive(true);
 				GemVideoButton.gameObject.SetActive(false);
 			} 
-			else if ( AVAdColonyManager.Instance.VideoAvailable(AVAppConstants.AdColonyCoinDoubler))
+			else if ( AVAdColonyManager.Instance.VideoAvailable(2))
 			{
 				DoubleCoinButton.gameObject.SetActive(false);
 				GemVideoButton.gameObject.SetActive(true);
@@ -364,7 +364,7 @@ public class MenuDeath : IMenu
 		else 
 		{
 			DoubleCoinButton.gameObject.SetActive(false);
-			if ( AVAdColonyManager.Instance.VideoAvailable(AVAppConstants.AdColonyCoinDoubler))
+			if ( AVAdColonyManager.Instance.VideoAvailable(2))
 			{
 				GemVideoButton.gameObject.SetActive(true);
 			}

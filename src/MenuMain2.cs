@@ -184,11 +184,11 @@ public class MenuMain2 : IMenu {
 
     private void TapToPlayOnClick()
     {
-        // PlayGame is called before the m_Animating check, so it runs even while another hide is
-        // in progress. The hide callback is empty.
-        NMenuManager.Manager.PlayGame();
+        // Ignored while another hide is in progress, like every other button. The hide callback
+        // is empty.
         if(!m_Animating)
         {
+            NMenuManager.Manager.PlayGame();
             StartCoroutine(AnimatedHide(() => {
             }));
 
@@ -440,6 +440,8 @@ public class MenuMain2 : IMenu {
     IEnumerator AnimatedShow()
     {
         ResetTransformsForAnimation();
+        // AnimatedHide fades Tap To Play out, so it is faded back in.
+        TweenAlpha.Begin(TapToPlayObject, TWEEN_POSITION_TIME, 1f);
 
         // With no saved runs, only Tap To Play and Settings slide in. The other buttons stay at
         // their off-screen offsets.

@@ -41,9 +41,14 @@ public class MenuSantaPopup : IMenu
         CloseButton.OnClick += BackButtonOnClick;
         BuyButton.OnClick += BuyButtonOnClick;
 
-		// Closes the popup when the purchase completes. The handler is never removed, so PopupHide
-		// checks isShowing first.
+		// Closes the popup when the purchase completes. The handler stays while the popup is
+		// closed, so PopupHide checks isShowing first; it is removed when the popup is destroyed.
 		AVAppConstants.InAppPurchases[santaInAppPos].OnBought += PopupHide;
+    }
+
+    void OnDestroy()
+    {
+        AVAppConstants.InAppPurchases[santaInAppPos].OnBought -= PopupHide;
     }
 
     public override void Show()

@@ -279,8 +279,9 @@ public class PlayerAnimation
 						currentPlayerState == PlayerState.BoostHelicopterStart) {
 			
 						// Any state other than Grinding resets the grind sequence, so the next
-						// grind begins with the start clip again.
+						// grind begins with the start clip again, and stops the sparks.
 						startedGrind = false;
+						GrindSparks.Stop ();
 			
 						switch (m_playerAnimationState) {
 						case AnimationState.FLYING:
@@ -344,6 +345,7 @@ public class PlayerAnimation
 				} else if (currentPlayerState == PlayerState.Flying) {
 					
 						startedGrind = false;
+						GrindSparks.Stop ();
 				switch (this.m_playerAnimationState) {
 				case AnimationState.FLYING:
 						if (!m_PlayerObject.animation.IsPlaying (MEGA_RAMP_FLY) && 
@@ -354,6 +356,7 @@ public class PlayerAnimation
 
 				} else if (currentPlayerState == PlayerState.DeathRocket) {
 						startedGrind = false;
+						GrindSparks.Stop ();
 						switch (m_playerAnimationState) {
 						case AnimationState.RIDE_DEATH_ROCKET:
 								if (!m_PlayerObject.animation.IsPlaying (RIDE_DEATH_ROCKET) && 
@@ -510,7 +513,7 @@ public class PlayerAnimation
 		public void Stumble (bool left)
 		{
 				if (left) {
-						this.m_playerAnimationState = AnimationState.STUMBLE_RIGHT;
+						this.m_playerAnimationState = AnimationState.STUMBLE_LEFT;
 						PlayPlayerAnimation (STUMBLE_LEFT, true);
 				} else {
 						this.m_playerAnimationState = AnimationState.STUMBLE_RIGHT;

@@ -165,14 +165,15 @@ public class PoolingManager : MonoBehaviour
 	{
 		if (obj != null)
 		{
-			if (m_ManagedObjectPools.ContainsKey(obj))
+			foreach (ManagedObjectPool pool in m_ManagedObjectPools.Values)
 			{
-				ManagedObjectPool pool = m_ManagedObjectPools[obj];
-            
 				for(int i = 0, count = pool.Objects.Count; i < count; i++)
 				{
-					DestroyManagedGameObject(pool.Objects[i]);
-					return;
+					if (pool.Objects[i].gameObject == obj)
+					{
+						DestroyManagedGameObject(pool.Objects[i]);
+						return;
+					}
 				}
 			}
 			

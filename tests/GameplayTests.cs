@@ -71,6 +71,9 @@ public class GameplayTests
         Assert.True(rider.IsPlaying("Running_GrindStart"));
         player.CheckRightAnimationPlaying(false, PlayerState.Grinding);
         Assert.False(sparks.isPlaying);
+        player.CheckRightAnimationPlaying(true, PlayerState.Grinding);
+        player.CheckRightAnimationPlaying(true, PlayerState.Running);
+        Assert.False(sparks.isPlaying);
 
         player.ChangeLane(true, true);
         Assert.True(rider.IsPlaying("Running_MoveLeft"));
@@ -153,6 +156,7 @@ public class GameplayTests
         HelmetControllerFootballer helmets = new GameObject("Footballer").AddComponent<HelmetControllerFootballer>();
         helmets.HelmetBone = new GameObject("HelmetBone").transform;
         helmets.OptionalItemToDisable = new GameObject("Cap");
+        helmets.HatHair = new GameObject("HatHair");
         helmet = new GameObject("Helmet");
         helmets.Setup(helmet, new GameObject("MagnetHelmet"), null);
         return helmets;
@@ -171,7 +175,7 @@ public class GameplayTests
         GameData.HelmetQuantity = 2;
         Assert.True(helmets.ShowHelmet());
         Assert.Equal(1, GameData.HelmetQuantity);
-        Assert.True(hud.activeSelf);
+        Assert.True(hud.activeSelf && helmet.activeSelf && !helmets.HatHair.activeSelf);
         int expired = 0;
         for (float t = 0f; t < 29.9f; t += EngineHost.FrameTime)
             expired += helmets.UpdateHelmet(EngineHost.FrameTime) ? 1 : 0;
@@ -179,7 +183,8 @@ public class GameplayTests
         for (int i = 0; i < 12; i++)
             expired += helmets.UpdateHelmet(EngineHost.FrameTime) ? 1 : 0;
         Assert.Equal(1, expired);
-        Assert.False(hud.activeSelf || helmets.IsActive());
+        Assert.False(hud.activeSelf || helmets.IsActive() || helmet.activeSelf);
+        Assert.True(helmets.HatHair.activeSelf);
         Assert.Empty(World.Exceptions());
     }
 
@@ -285,6 +290,11 @@ public class GameplayTests
         Assert.True(first.gameObject.activeSelf);
         Assert.Equal(Vector3.up, first.transform.position);
 
+        // An instance handed back as a GameObject goes back to its pool; the one in use stays.
+        PoolingManager.Recycle(second.gameObject);
+        Assert.True(first.gameObject.activeSelf);
+        Assert.False(second.gameObject.activeSelf);
+        Assert.Same(second, PoolingManager.Create(prefab));
         PoolingManager.Recycle(second);
         PoolingManager._NUKE();
         Assert.False(PoolingManager.GetIsOneInPool(prefab));

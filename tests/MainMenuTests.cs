@@ -38,6 +38,7 @@ public class MainMenuTests
             World.Run("back", "wait 1");
             Assert.Equal(new[] { "MenuMain2" }, Shown());
         }
+        Assert.Equal(1f, World.Find<MenuMain2>().TapToPlayObject.GetComponent<TweenAlpha>().alpha);
 
         Assert.Contains("dialog: Title: Are You Sure? | Message: Silly still needs your help!", World.Run("back"));
         World.Run("tap AVMsgBox.NoButton", "wait 1");

@@ -83,7 +83,7 @@ public class CharacterData
             PrefabName = "Sam",
             Description = "Its a sam on a bike!",
             UnlockKey = "SkinHeroUnlocked",
-            CharacterId = 4,
+            CharacterId = BMXCharacterBikeIds.SAUSAGE_HERO,
             m_SaveType = SaveType.BasicScramble
         };
 
@@ -95,7 +95,7 @@ public class CharacterData
             PrefabName = "Chad",
             Description = "Its a Josh on a bike!",
             UnlockKey = "SkinKingUnlock",
-            CharacterId = 7,
+            CharacterId = BMXCharacterBikeIds.SAUSAGE_KING,
             m_SaveType = SaveType.BasicScramble
         };
 
@@ -109,7 +109,7 @@ public class CharacterData
             PrefabName = "Amy",
             Description = "Its a girl on a bike!",
             UnlockKey = "SkinNurseUnlocked",
-            CharacterId = 3,
+            CharacterId = BMXCharacterBikeIds.SAUSAGE_NURSE,
             m_SaveType = SaveType.BasicScramble
         };
 
@@ -121,7 +121,7 @@ public class CharacterData
             PrefabName = "Chad",
             Description = "Its a Josh on a bike!",
             UnlockKey = "SkinOktoberUnlock",
-            CharacterId = 6,
+            CharacterId = BMXCharacterBikeIds.SAUSAGE_OKTOBER,
             m_SaveType = SaveType.BasicScramble
         };
 
@@ -133,7 +133,7 @@ public class CharacterData
             PrefabName = "Max",
             Description = "Its a boy on a bike!",
             UnlockKey = "SkinPirateUnlocked",
-            CharacterId = 1,
+            CharacterId = BMXCharacterBikeIds.SAUSAGE_PIRATE,
             m_SaveType = SaveType.BasicScramble
         };
 
@@ -145,7 +145,7 @@ public class CharacterData
             PrefabName = "Khloe",
             Description = "Its a girl on a bike!",
             UnlockKey = "SkinSailorUnlocked",
-            CharacterId = 5,
+            CharacterId = BMXCharacterBikeIds.SAUSAGE_SAILOR,
             m_SaveType = SaveType.BasicScramble
         };
 
@@ -157,7 +157,7 @@ public class CharacterData
             PrefabName = "Chad",
             Description = "Its a Josh on a bike!",
             UnlockKey = "SkinZombieUnlocked",
-            CharacterId = 2,
+            CharacterId = BMXCharacterBikeIds.SAUSAGE_ZOMBIE,
             m_SaveType = SaveType.BasicScramble
         };
 

@@ -32,7 +32,7 @@ public class HelmetController : MonoBehaviour
     {
         // The mega ramp always resets the timer to 30 seconds without using up a helmet, and
         // mission progress and sound happen only if the helmet was not already on.
-        GameData.HelmetTimeRemaining = 30f;
+        GameData.HelmetTimeRemaining = GameConstants.HelmetLength;
         NMenuManager.Manager.GetMenuPlay().ActivatePowerup(PowerUpType.Helmet, GameData.HelmetTimeRemaining);
 
         if (!isActive)
@@ -54,7 +54,7 @@ public class HelmetController : MonoBehaviour
         if(GameData.HelmetQuantity > 0 && !isActive && GameData.CanUseHelmet)
         {
             GameData.HelmetQuantity -= 1;
-            GameData.HelmetTimeRemaining = 30f;
+            GameData.HelmetTimeRemaining = GameConstants.HelmetLength;
             NMenuManager.Manager.GetMenuPlay().ActivatePowerup(PowerUpType.Helmet, GameData.HelmetTimeRemaining);
             Mission.AddProgressToMissions(MissionType.UseHelmet, 1);
             isActive = true;

@@ -78,7 +78,7 @@ public class HoverboardData {
             PrefabName = "sams's Bike",
             Description = "Its a sams bike!",
             UnlockKey = "BikeSamUnlock",
-            CharacterId = 4,
+            CharacterId = BMXCharacterBikeIds.BOMBER_GIRL_HOVERBOARD,
             m_SaveType = SaveType.BasicScramble
         };
 
@@ -102,7 +102,7 @@ public class HoverboardData {
             PrefabName = "Amy's Bike",
             Description = "Its a girls bike!",
             UnlockKey = "BikeGirlUnlocked",
-            CharacterId = 2,
+            CharacterId = BMXCharacterBikeIds.SKATER_GIRL_HOVERBOARD,
             m_SaveType = SaveType.BasicScramble
         };
 
@@ -114,7 +114,7 @@ public class HoverboardData {
             PrefabName = "Josh's Bike",
             Description = "Its a Josh bike!",
             UnlockKey = "BikeTrendyUnlocked",
-            CharacterId = 3,
+            CharacterId = BMXCharacterBikeIds.SURFER_HOVERBOARD,
             m_SaveType = SaveType.BasicScramble
         };
 
@@ -126,7 +126,7 @@ public class HoverboardData {
             PrefabName = "Leon's Bike",
             Description = "Its a Leon bike!",
             UnlockKey = "BikeEricUnlocked",
-            CharacterId = 1,
+            CharacterId = BMXCharacterBikeIds.BASKETBALL_HOVERBOARD,
             m_SaveType = SaveType.BasicScramble
         };
     }

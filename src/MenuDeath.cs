@@ -355,7 +355,7 @@ public class MenuDeath : IMenu
 				DoubleCoinButton.gameObject.SetActive(true);
 				GemVideoButton.gameObject.SetActive(false);
 			} 
-			else if ( AVAdColonyManager.Instance.VideoAvailable(2))
+			else if ( AVAdColonyManager.Instance.VideoAvailable(AVAppConstants.AdColonyMainMenuGem))
 			{
 				DoubleCoinButton.gameObject.SetActive(false);
 				GemVideoButton.gameObject.SetActive(true);
@@ -364,7 +364,7 @@ public class MenuDeath : IMenu
 		else 
 		{
 			DoubleCoinButton.gameObject.SetActive(false);
-			if ( AVAdColonyManager.Instance.VideoAvailable(2))
+			if ( AVAdColonyManager.Instance.VideoAvailable(AVAppConstants.AdColonyMainMenuGem))
 			{
 				GemVideoButton.gameObject.SetActive(true);
 			}
@@ -843,7 +843,7 @@ public class MenuDeath : IMenu
 	{
 		AVAdColonyManager.Instance.AttemptShowVideo(AVAppConstants.AdColonyCoinDoubler);
 		DoubleCoinButton.gameObject.SetActive(false);
-		if ( AVAdColonyManager.Instance.VideoAvailable(2))
+		if ( AVAdColonyManager.Instance.VideoAvailable(AVAppConstants.AdColonyMainMenuGem))
 		{
 			GemVideoButton.gameObject.SetActive(true);
 		}
@@ -851,7 +851,7 @@ public class MenuDeath : IMenu
 	
 	void GemOnClick()
 	{
-		AVAdColonyManager.Instance.AttemptShowVideo(2);
+		AVAdColonyManager.Instance.AttemptShowVideo(AVAppConstants.AdColonyMainMenuGem);
 	}
 	
 	void ThousandCoinsOnClick()
@@ -895,7 +895,7 @@ public class MenuDeath : IMenu
 				AVMsgBoxType.OK, (response) => { });
 			}
 	   }
-	   else if (watched == AVAppConstants.AndroidAdColonyZones[2] || watched == AVAppConstants.iOSAdColonyZones[2] )
+	   else if (watched == AVAppConstants.AndroidAdColonyZones[AVAppConstants.AdColonyMainMenuGem] || watched == AVAppConstants.iOSAdColonyZones[AVAppConstants.AdColonyMainMenuGem] )
 	   {
 			TotalCoins.text = PlayerData.Coins.ToString("N0");
 			TotalGems.text = PlayerData.Gems.ToString("N0");

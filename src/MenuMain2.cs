@@ -111,14 +111,14 @@ public class MenuMain2 : IMenu {
 
     void FreeStuffOnClick()
     {
-        AVAdColonyManager.Instance.ShowVideo(2);
+        AVAdColonyManager.Instance.ShowVideo(AVAppConstants.AdColonyMainMenuGem);
     }
 
     void VideoShown(string watched)
     {
         // Zone index 2 is the gem video. Either platform's zone ID is accepted, so the same
         // handler works on Android and iOS.
-        if (watched == AVAppConstants.AndroidAdColonyZones[2] || watched == AVAppConstants.iOSAdColonyZones[2])
+        if (watched == AVAppConstants.AndroidAdColonyZones[AVAppConstants.AdColonyMainMenuGem] || watched == AVAppConstants.iOSAdColonyZones[AVAppConstants.AdColonyMainMenuGem])
         {
             // The message box is skipped if another dialog is open, but the gem is still granted
             // below.
@@ -132,7 +132,7 @@ public class MenuMain2 : IMenu {
             GameData.GemsToSpend = GameData.GemsToSpend + 1;
             PlayerData.Gems = GameData.GemsToSpend;
         }
-        else if (watched == AVAppConstants.AndroidAdColonyZones[3] || watched == AVAppConstants.iOSAdColonyZones[3])
+        else if (watched == AVAppConstants.AndroidAdColonyZones[AVAppConstants.AdColonyMysteryCard] || watched == AVAppConstants.iOSAdColonyZones[AVAppConstants.AdColonyMysteryCard])
         {
             NMenuManager.Manager.DisplayMenuMysteryCard();
         }
@@ -350,7 +350,7 @@ public class MenuMain2 : IMenu {
 			StartCoroutine(AnimatedShow());  
             
             // As in FakeLoading, the gem video's daily limit applies too.
-            if (AVAdColonyManager.Instance.VideoAvailable(2) && PlayerData.CanShowGemVideo())
+            if (AVAdColonyManager.Instance.VideoAvailable(AVAppConstants.AdColonyMainMenuGem) && PlayerData.CanShowGemVideo())
             {
                 FreeStuff.gameObject.SetActive(true);
             }
@@ -391,7 +391,7 @@ public class MenuMain2 : IMenu {
 		LoadingText.gameObject.SetActive(false);
 		StartCameraTransition();
 		StartCoroutine(AnimatedShow());
-        if (AVAdColonyManager.Instance.VideoAvailable(2) && PlayerData.CanShowGemVideo())
+        if (AVAdColonyManager.Instance.VideoAvailable(AVAppConstants.AdColonyMainMenuGem) && PlayerData.CanShowGemVideo())
         {
             FreeStuff.gameObject.SetActive(true);
         }

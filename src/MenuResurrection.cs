@@ -398,7 +398,7 @@ public class MenuResurrection : IMenu
     private void VideoWatched(string zone)
     {
         // Matches zones by prefix using this exact spelling.
-        if(zone.StartsWith("ressurection"))
+        if(zone.StartsWith(GameConstants.VideoStringRessurection))
         {
             GameData.WatchingVid = true;
         }

@@ -537,15 +537,15 @@ public class PlayerAnimation
 				// and slide a speed of 0.35, which is 0.7 × 0.5. With 2.0 the speeds stay at 1.0
 				// and 0.7. At exactly 1.0 the speeds set by the last call are left unchanged.
 				if (PlayerUpdateTimeMultiplier != 1.0f) {
-						m_PlayerObject.animation [JUMP1].speed = 1.0f * 
+						m_PlayerObject.animation [JUMP1].speed = GameConstants.AnimationSpeedJump * 
 								(PlayerUpdateTimeMultiplier < 1f ? PlayerUpdateTimeMultiplier : 1.0f);
-						m_PlayerObject.animation [JUMP2].speed = 1.0f *
+						m_PlayerObject.animation [JUMP2].speed = GameConstants.AnimationSpeedJump *
 								(PlayerUpdateTimeMultiplier < 1f ? PlayerUpdateTimeMultiplier : 1.0f);
-						m_PlayerObject.animation [JUMP3].speed = 1.0f *
+						m_PlayerObject.animation [JUMP3].speed = GameConstants.AnimationSpeedJump *
 								(PlayerUpdateTimeMultiplier < 1f ? PlayerUpdateTimeMultiplier : 1.0f);
-						m_PlayerObject.animation [DOUBLE_JUMP].speed = 1.0f *
+						m_PlayerObject.animation [DOUBLE_JUMP].speed = GameConstants.AnimationSpeedJump *
 								(PlayerUpdateTimeMultiplier < 1f ? PlayerUpdateTimeMultiplier : 1.0f);
-						m_PlayerObject.animation [SLIDE].speed = 0.7f *
+						m_PlayerObject.animation [SLIDE].speed = GameConstants.AnimationSpeedSlide *
 								(PlayerUpdateTimeMultiplier < 1f ? PlayerUpdateTimeMultiplier : 1.0f);
 				}
 		}

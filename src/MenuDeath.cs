@@ -596,23 +596,21 @@ public class MenuDeath : IMenu
 		
 		float timeMod = 1.5f;
 		
-		int maxCoins = GameData.CoinsToSpend - GameData.CoinsCollectedOnRun;
-		TotalCoins.text = maxCoins.ToString("N0");
+		TotalCoins.text = (GameData.CoinsToSpend - GameData.CoinsCollectedOnRun).ToString("N0");
 		
-		int maxGems = GameData.GemsToSpend;
-		TotalGems.text = maxGems.ToString("N0");
+		TotalGems.text = GameData.GemsToSpend.ToString("N0");
 		
 		int shownScore = 0;
 		
 		GameAudioController.StopScoreTally();
 		GameAudioController.PlayScoreTally();
 		
-		while(shownScore < (int)GameData.ScoreThisRun)
+		while(shownScore < GameData.ScoreThisRun)
 		{
 			shownScore += (int)Mathf.Max(1,GameData.ScoreThisRun * (Time.deltaTime * timeMod));
 			
-			if(shownScore > (int)GameData.ScoreThisRun-2)
-				shownScore = (int)GameData.ScoreThisRun;
+			if(shownScore > GameData.ScoreThisRun-2)
+				shownScore = GameData.ScoreThisRun;
 			
 			if(upDownEx == true)
 			{

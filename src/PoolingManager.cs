@@ -157,7 +157,7 @@ public class PoolingManager : MonoBehaviour
 	/// </summary>
 	private void DestroyManagedGameObject(AVManagedGameObject obj)
 	{
-        obj.activeInScene = false; ;
+        obj.activeInScene = false;
         obj.gameObject.SetActive(false);
     }
 	

@@ -27,7 +27,7 @@ public class CoinCircleGenerator
     /// All coins spawn at the ring's centre and are parented to a new holder object; OnUpdate then
     /// pushes them out to the radius.
     /// </summary>
-    public void OnStart(stCell cell, GameCoinManager m_CoinManager,int amount,Vector3 startPos)
+    public void OnStart(stCell cell, GameCoinManager coinManager,int amount,Vector3 startPos)
     {
         this.coinsInCircle = amount;
         m_Cell = cell;
@@ -37,7 +37,7 @@ public class CoinCircleGenerator
         coins = new Coin[coinsInCircle];
         for (int i = 0; i < coins.Length; i++)
         {
-            coins[i] = m_CoinManager.SpawnCoin(new Vector3(0.0f, 0.0f, 0.0f) + startPos); 
+            coins[i] = coinManager.SpawnCoin(new Vector3(0.0f, 0.0f, 0.0f) + startPos); 
             // The coins are also added to the cell's coin list, which CollectAllCoins removes them
             // from later.
             cell.m_Coins.Add(coins[i]);

@@ -16,17 +16,17 @@ public class CompileTimeChecker
         // The culture-dependent ToString format almost never equals the stored stamp, so the file
         // is rewritten on nearly every construction.
         string time = System.DateTime.Now.ToString();
-        string buildVersion = CurrentCompileTime.Time;
+        string storedTime = CurrentCompileTime.Time;
         
-        // check if the build numbers are different
-        if (buildVersion != time )
+        // check if the compile times are different
+        if (storedTime != time )
         {
-            // make a new file with a new bundle version number
-            CreateNewBuildVersionClassFile(time);
+            // make a new file with the new compile time
+            CreateNewCompileTimeClassFile(time);
         }
     }
 
-    private static string CreateNewBuildVersionClassFile(string bundleVersion)
+    private static string CreateNewCompileTimeClassFile(string compileTime)
     {
         // The false argument overwrites the file instead of appending; the path is relative to the
         // working directory, which is the project root in the Unity editor.
@@ -36,19 +36,19 @@ public class CompileTimeChecker
             {
                 // Errors from building or writing the text are logged, not rethrown; the file may
                 // be left empty because it was already truncated when opened.
-                string code = GenerateCode(bundleVersion);
+                string code = GenerateCode(compileTime);
                 sw.WriteLine("{0}", code);
             }
             catch(Exception e)
             {
-                string properties = " threw:\n" + e.ToString();
-                Debug.LogError(properties);
+                string message = " threw:\n" + e.ToString();
+                Debug.LogError(message);
             }
         }
         return TargetCodeFile;
     }
     
-    // Generates the BuildVersionNumber class file
+    // Generates the CurrentCompileTime class file
     private static string GenerateCode(string compileTime)
     {
         string code = "//\n// AUTO GENERATED FILE\n//\n";

@@ -21,8 +21,8 @@ public class MenuNotEnoughGems : IMenu
         {
             // An empty price leaves the front and back price texts as they were, but the
             // description is always overwritten.
-            string theString = AVAppConstants.InAppPurchases[inAppArrayPos].Price;
-            if(theString != string.Empty)
+            string price = AVAppConstants.InAppPurchases[inAppArrayPos].Price;
+            if(price != string.Empty)
             {
                 PriceTextFront.text = AVAppConstants.InAppPurchases[inAppArrayPos].Price;
                 PriceTextBack.text  = PriceTextFront.text;
